@@ -30,7 +30,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.CommandTargets
             switch (command.CommandID)
             {
                 case ApplicationCommands.EditObject:
-                    LoadConfigurationView(command, ref cmdResult, CsvConstantMembers.ConsumerConfigurationViewId, m_CsvConsumerSetView, true);
+                    LoadConfigurationView(command, ref cmdResult, ViewIDs.ConsumerView, m_CsvConsumerSetView, true);
                     break;
             }
             return cmdResult;

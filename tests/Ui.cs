@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CsvConsumerExample;
+using Siemens.Automation.FrameApplication;
+using Siemens.Automation.ObjectFrame;
+
+namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
+{
+    /// <summary>Drives the sample host as a user would: opens editors, finds controls, answers modal windows.</summary>
+    internal static class Ui
+    {
+        public static SampleHost Host()
+        {
+            SampleHost host = new SampleHost();
+            host.Show();
+            Application.DoEvents();
+            return host;
+        }
+
+        /// <summary>Opens the object's editors and returns their views, in the order the command showed them.</summary>
+        public static List<Control> Open(SampleHost host, ICoreObject coreObject)
+        {
+            int before = host.Editors.Tabs.TabPages.Count;
+            host.Open(coreObject);
+            Application.DoEvents();
+            return host.Editors.Tabs.TabPages.Cast<TabPage>().Skip(before).Select(p => p.Controls[0]).ToList();
+        }
+
+        public static T Find<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).Single();
+
+        /// <summary>A new empty folder.</summary>
+        public static string Folder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "csvtest-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        /// <summary>Runs the trigger; each modal window it opens is handed to the handler, then closed.</summary>
+        public static void WhileModal(Action trigger, Action<Form> handle)
+        {
+            HashSet<Form> seen = new HashSet<Form>();
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && seen.Add(f)).ToList())
+                    {
+                        handle(form);
+                        if (form.Visible)
+                        {
+                            form.Close();
+                        }
+                    }
+                };
+                timer.Start();
+                trigger();
+            }
+        }
+    }
+}
