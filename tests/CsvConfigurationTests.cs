@@ -39,7 +39,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                     box.Text = path;
                     ((ContainerControl)view).ValidateChildren();
                     MessageBoxWindow message = null;
-                    Ui.WhileModal(test.PerformClick, form => message = (MessageBoxWindow)form);
+                    Ui.WhileModal<MessageBoxWindow>(test.PerformClick, form => message = form);
                     if (path == folder)
                     {
                         Assert.Equal("Connected:", message.Heading);

@@ -102,7 +102,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                     Control view = Ui.Open(host, host.Connection)[0];
                     var files = Ui.Find<Siemens.Automation.UI.Controls.ComboBox>(view, "CSVFileNameComboBox");
                     MessageBoxWindow message = null;
-                    Ui.WhileModal(() => files.SelectedItem = "locked.csv", form => message = (MessageBoxWindow)form);
+                    Ui.WhileModal<MessageBoxWindow>(() => files.SelectedItem = "locked.csv", form => message = form);
                     Assert.Equal("locked.csv is in use by another process.", message.Heading);
                     Assert.Equal("", Attributes<ICSVConsumerConnectionData>(host.Consumer).CsvFileName);
                 }

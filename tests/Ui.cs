@@ -39,18 +39,18 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
             return folder;
         }
 
-        /// <summary>Runs the trigger; each modal window it opens is handed to the handler, then closed.</summary>
-        public static void WhileModal(Action trigger, Action<Form> handle)
+        /// <summary>Runs the trigger; each modal window of type T it opens is handed to the handler, then closed.</summary>
+        public static void WhileModal<T>(Action trigger, Action<T> handle) where T : Form
         {
-            HashSet<Form> seen = new HashSet<Form>();
+            HashSet<T> seen = new HashSet<T>();
             using (Timer timer = new Timer { Interval = 50 })
             {
                 timer.Tick += (sender, e) =>
                 {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && seen.Add(f)).ToList())
+                    foreach (T form in Application.OpenForms.OfType<T>().Where(f => f.Modal && f.Visible && seen.Add(f)).ToList())
                     {
                         handle(form);
-                        if (form.Visible)
+                        if (form.Visible && form.DialogResult == DialogResult.None)
                         {
                             form.Close();
                         }
@@ -59,6 +59,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                 timer.Start();
                 trigger();
             }
+            Xunit.Assert.NotEmpty(seen);
         }
     }
 }
