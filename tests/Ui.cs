@@ -63,3 +63,17 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
         }
     }
 }
+
+namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
+{
+    internal static class ErrorShown
+    {
+        /// <summary>The validation error that the control's registered error provider shows.</summary>
+        public static string At(Control control)
+        {
+            var providers = (System.Collections.IDictionary)typeof(Siemens.Automation.UI.Controls.ErrorProvider)
+                .GetField("s_Providers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            return ((ErrorProvider)providers[control]).GetError(control);
+        }
+    }
+}

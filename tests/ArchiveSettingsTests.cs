@@ -1,0 +1,146 @@
+using System.Linq;
+using System.Windows.Forms;
+using Siemens.Automation.ObjectFrame;
+using Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData;
+using Xunit;
+using Controls = Siemens.Automation.UI.Controls;
+
+namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
+{
+    public class ArchiveSettingsTests
+    {
+        private static T Attributes<T>(ICoreObject coreObject) => (T)coreObject.GetAttributeSet(typeof(T));
+
+        private static Control ArchiveTab(CsvConsumerExample.SampleHost host) => Ui.Open(host, host.Connection)[1];
+
+        private static void Type(Control view, string box, string text)
+        {
+            Ui.Find<Controls.TextBox>(view, box).Text = text;
+            ((ContainerControl)view).ValidateChildren();
+        }
+
+        [Fact]
+        public void ArchiveWithSerialNumberAndFileNameFromTag()
+        {
+            using (var host = Ui.Host())
+            {
+                string folder = Ui.Folder();
+                Attributes<ICSVConsumerData>(host.Consumer).CSVPath = folder;
+                Control view = ArchiveTab(host);
+                var settings = Attributes<ICSVConsumerConnectionData>(host.Consumer);
+                Assert.Equal(folder, Ui.Find<Controls.TextBox>(view, "ArchivePathTextBox").Text);
+
+                Ui.Find<Controls.CheckBox>(view, "ArchiveFileatMaximumEntryCheckBox").Checked = true;
+                Type(view, "MaxEntriesTextBox", "100");
+                Assert.Equal(100, Attributes<IMaxEntries>(host.Consumer).MaxEntries);
+                var serial = Ui.Find<Controls.RadioButton>(view, "UseSerialNumberRadioButton");
+                Assert.True(serial.Enabled);
+                serial.Checked = true;
+                Assert.Equal(ArchiveFileNameGenerationOption.UseSerialNumber, settings.ArchiveFileNameGenerationEnum);
+
+                Ui.Find<Controls.CheckBox>(view, "UseDedicatedFileNameCheckBox").Checked = true;
+                var type = Ui.Find<Controls.ComboBox>(view, "SelectFileNameTypeComboBox");
+                Assert.True(type.Enabled);
+                type.SelectedItem = "Use File Name from WinccTag";
+                Assert.Equal("Use File Name from WinccTag", settings.FileNameType);
+                Assert.Equal("FileNameTag", Attributes<IColumnName>(host.Connection).ColumnName);
+                Assert.Equal("FileNameTag (Tag)", Attributes<ICoreAttributes>(host.Connection).Name);
+                Assert.Equal("OLE/Binary Automation string (VT_BSTR)", Attributes<IDataType>(host.Connection).DataType);
+                Assert.Equal("Map the tag to:", Ui.Find<Controls.Label>(view, "CustomFileNameLabel").Text);
+                Assert.False(Ui.Find<Controls.TextBox>(view, "CustomFileNameTextBox").Enabled);
+
+                Attributes<ICoreAttributes>(host.Connection).Name = "";
+                host.Editors.Tabs.SelectedIndex = 1;
+                Assert.Equal(ActiveConsumerView.TagMapping, Attributes<IActiveConsumer>(host.Connection).ActiveConsumer);
+                Assert.Equal("FileNameTag (Tag)", Attributes<ICoreAttributes>(host.Connection).Name);
+            }
+        }
+
+        [Fact]
+        public void ArchivingEnablesTheSettingsAndMaxEntriesTheFileNameOptions()
+        {
+            using (var host = Ui.Host())
+            {
+                Control view = ArchiveTab(host);
+                var archive = Ui.Find<Controls.CheckBox>(view, "ArchiveFileatMaximumEntryCheckBox");
+                string[] settings = { "MaxEntriesTextBox", "ArchivePathTextBox", "UseDedicatedFileNameCheckBox" };
+                string[] options = { "UseCurrentDateandTimeRadioButton", "UseCurrentDateandSerialNoRadioButton", "UseSerialNumberRadioButton" };
+                bool Enabled(string name) => Ui.Find<Control>(view, name).Enabled;
+
+                Assert.DoesNotContain(settings.Concat(options), Enabled);
+                archive.Checked = true;
+                Assert.All(settings, name => Assert.True(Enabled(name)));
+                Assert.DoesNotContain(options, Enabled);
+                Assert.False(Enabled("SelectFileNameTypeComboBox"));
+                Type(view, "MaxEntriesTextBox", "1");
+                Assert.All(options, name => Assert.True(Enabled(name)));
+                Ui.Find<Controls.CheckBox>(view, "UseDedicatedFileNameCheckBox").Checked = true;
+                Assert.True(Enabled("SelectFileNameTypeComboBox"));
+                archive.Checked = false;
+                Assert.DoesNotContain(settings.Concat(options).Concat(new[] { "SelectFileNameTypeComboBox" }), Enabled);
+            }
+        }
+
+        [Fact]
+        public void MaxEntriesTakesOnlyAWholeNumberFromZeroToIntMax()
+        {
+            using (var host = Ui.Host())
+            {
+                Control view = ArchiveTab(host);
+                Ui.Find<Controls.CheckBox>(view, "ArchiveFileatMaximumEntryCheckBox").Checked = true;
+                var box = Ui.Find<Controls.TextBox>(view, "MaxEntriesTextBox");
+                foreach (string refused in new[] { "abc", "-1", "2147483648", "1.5" })
+                {
+                    Type(view, "MaxEntriesTextBox", refused);
+                    Assert.Equal("Max entries must be a whole number from 0 to 2147483647.", ErrorShown.At(box));
+                    Assert.Equal(0, Attributes<IMaxEntries>(host.Consumer).MaxEntries);
+                }
+                Type(view, "MaxEntriesTextBox", "2147483647");
+                Assert.Equal(int.MaxValue, Attributes<IMaxEntries>(host.Consumer).MaxEntries);
+                Assert.Equal("", ErrorShown.At(box));
+            }
+        }
+
+        [Fact]
+        public void FileNameFromTagIsOfferedOnlyForTagProviders()
+        {
+            using (var host = Ui.Host())
+            {
+                Control view = ArchiveTab(host);
+                Ui.Find<Controls.CheckBox>(view, "ArchiveFileatMaximumEntryCheckBox").Checked = true;
+                Ui.Find<Controls.CheckBox>(view, "UseDedicatedFileNameCheckBox").Checked = true;
+                var type = Ui.Find<Controls.ComboBox>(view, "SelectFileNameTypeComboBox");
+                Assert.Equal(new[] { "Use custom filename", "Use File Name from WinccTag" }, type.Items.Cast<string>());
+
+                // a provider of another kind (such as a curve provider) offers only the custom file name
+                var link = (CoreObject)host.Consumer.GetParent();
+                link.Link("Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.LinkData.Provider", new CoreObject(typeof(IColumnName), link));
+                Ui.Find<Controls.CheckBox>(view, "UseDedicatedFileNameCheckBox").Checked = false;
+                Ui.Find<Controls.CheckBox>(view, "UseDedicatedFileNameCheckBox").Checked = true;
+                Assert.Equal(new[] { "Use custom filename" }, type.Items.Cast<string>());
+            }
+        }
+
+        [Fact]
+        public void CustomFileNameIsEnabledForTheCustomTypeAndRefusesInvalidNames()
+        {
+            using (var host = Ui.Host())
+            {
+                Control view = ArchiveTab(host);
+                Ui.Find<Controls.CheckBox>(view, "ArchiveFileatMaximumEntryCheckBox").Checked = true;
+                Ui.Find<Controls.CheckBox>(view, "UseDedicatedFileNameCheckBox").Checked = true;
+                var name = Ui.Find<Controls.TextBox>(view, "CustomFileNameTextBox");
+                Assert.False(name.Enabled);
+                Ui.Find<Controls.ComboBox>(view, "SelectFileNameTypeComboBox").SelectedItem = "Use custom filename";
+                Assert.True(name.Enabled);
+                Assert.Equal("Custom filename:", Ui.Find<Controls.Label>(view, "CustomFileNameLabel").Text);
+
+                Type(view, "CustomFileNameTextBox", "day/1.csv");
+                Assert.Equal("The filename contains characters that are not allowed in a filename.", ErrorShown.At(name));
+                Assert.Equal("", Attributes<ICSVConsumerConnectionData>(host.Consumer).CustomFileName);
+                Type(view, "CustomFileNameTextBox", "day.csv");
+                Assert.Equal("day.csv", Attributes<ICSVConsumerConnectionData>(host.Consumer).CustomFileName);
+            }
+        }
+    }
+}
