@@ -190,6 +190,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.BusinessLogic
                     }
                     catch (ArgumentException) { consumer = null; }
                     catch (IOException) { consumer = null; }
+                    catch (UnauthorizedAccessException) { consumer = null; }
                     catch (OutOfMemoryException) { consumer = null; }
                 }
             }
