@@ -9,8 +9,6 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
 {
     public class ArchiveSettingsTests
     {
-        private static T Attributes<T>(ICoreObject coreObject) => (T)coreObject.GetAttributeSet(typeof(T));
-
         private static Control ArchiveTab(CsvConsumerExample.SampleHost host) => Ui.Open(host, host.Connection)[1];
 
         private static void Type(Control view, string box, string text)
@@ -25,14 +23,14 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
             using (var host = Ui.Host())
             {
                 string folder = Ui.Folder();
-                Attributes<ICSVConsumerData>(host.Consumer).CSVPath = folder;
+                Ui.Attributes<ICSVConsumerData>(host.Consumer).CSVPath = folder;
                 Control view = ArchiveTab(host);
-                var settings = Attributes<ICSVConsumerConnectionData>(host.Consumer);
+                var settings = Ui.Attributes<ICSVConsumerConnectionData>(host.Consumer);
                 Assert.Equal(folder, Ui.Find<Controls.TextBox>(view, "ArchivePathTextBox").Text);
 
                 Ui.Find<Controls.CheckBox>(view, "ArchiveFileatMaximumEntryCheckBox").Checked = true;
                 Type(view, "MaxEntriesTextBox", "100");
-                Assert.Equal(100, Attributes<IMaxEntries>(host.Consumer).MaxEntries);
+                Assert.Equal(100, Ui.Attributes<IMaxEntries>(host.Consumer).MaxEntries);
                 var serial = Ui.Find<Controls.RadioButton>(view, "UseSerialNumberRadioButton");
                 Assert.True(serial.Enabled);
                 serial.Checked = true;
@@ -43,16 +41,16 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                 Assert.True(type.Enabled);
                 type.SelectedItem = "Use File Name from WinccTag";
                 Assert.Equal("Use File Name from WinccTag", settings.FileNameType);
-                Assert.Equal("FileNameTag", Attributes<IColumnName>(host.Connection).ColumnName);
-                Assert.Equal("FileNameTag (Tag)", Attributes<ICoreAttributes>(host.Connection).Name);
-                Assert.Equal("OLE/Binary Automation string (VT_BSTR)", Attributes<IDataType>(host.Connection).DataType);
+                Assert.Equal("FileNameTag", Ui.Attributes<IColumnName>(host.Connection).ColumnName);
+                Assert.Equal("FileNameTag (Tag)", Ui.Attributes<ICoreAttributes>(host.Connection).Name);
+                Assert.Equal("OLE/Binary Automation string (VT_BSTR)", Ui.Attributes<IDataType>(host.Connection).DataType);
                 Assert.Equal("Map the tag to:", Ui.Find<Controls.Label>(view, "CustomFileNameLabel").Text);
                 Assert.False(Ui.Find<Controls.TextBox>(view, "CustomFileNameTextBox").Enabled);
 
-                Attributes<ICoreAttributes>(host.Connection).Name = "";
+                Ui.Attributes<ICoreAttributes>(host.Connection).Name = "";
                 host.Editors.Tabs.SelectedIndex = 1;
-                Assert.Equal(ActiveConsumerView.TagMapping, Attributes<IActiveConsumer>(host.Connection).ActiveConsumer);
-                Assert.Equal("FileNameTag (Tag)", Attributes<ICoreAttributes>(host.Connection).Name);
+                Assert.Equal(ActiveConsumerView.TagMapping, Ui.Attributes<IActiveConsumer>(host.Connection).ActiveConsumer);
+                Assert.Equal("FileNameTag (Tag)", Ui.Attributes<ICoreAttributes>(host.Connection).Name);
             }
         }
 
@@ -93,10 +91,10 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                 {
                     Type(view, "MaxEntriesTextBox", refused);
                     Assert.Equal("Max entries must be a whole number from 0 to 2147483647.", ErrorShown.At(box));
-                    Assert.Equal(0, Attributes<IMaxEntries>(host.Consumer).MaxEntries);
+                    Assert.Equal(0, Ui.Attributes<IMaxEntries>(host.Consumer).MaxEntries);
                 }
                 Type(view, "MaxEntriesTextBox", "2147483647");
-                Assert.Equal(int.MaxValue, Attributes<IMaxEntries>(host.Consumer).MaxEntries);
+                Assert.Equal(int.MaxValue, Ui.Attributes<IMaxEntries>(host.Consumer).MaxEntries);
                 Assert.Equal("", ErrorShown.At(box));
             }
         }
@@ -137,9 +135,9 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
 
                 Type(view, "CustomFileNameTextBox", "day/1.csv");
                 Assert.Equal("The filename contains characters that are not allowed in a filename.", ErrorShown.At(name));
-                Assert.Equal("", Attributes<ICSVConsumerConnectionData>(host.Consumer).CustomFileName);
+                Assert.Equal("", Ui.Attributes<ICSVConsumerConnectionData>(host.Consumer).CustomFileName);
                 Type(view, "CustomFileNameTextBox", "day.csv");
-                Assert.Equal("day.csv", Attributes<ICSVConsumerConnectionData>(host.Consumer).CustomFileName);
+                Assert.Equal("day.csv", Ui.Attributes<ICSVConsumerConnectionData>(host.Consumer).CustomFileName);
             }
         }
     }

@@ -41,8 +41,6 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                 .Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, row) });
         }
 
-        private static T Attributes<T>(ICoreObject coreObject) => (T)coreObject.GetAttributeSet(typeof(T));
-
         [Fact]
         public void PickFileThenColumnMapsTheConnection()
         {
@@ -53,19 +51,22 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                 Assert.Equal(new[] { "notes.txt", "plant.csv" }, files.Items.Cast<string>().OrderBy(s => s));
 
                 files.SelectedItem = "plant.csv";
-                Assert.Equal("plant.csv", Attributes<ICSVConsumerConnectionData>(host.Consumer).CsvFileName);
+                Assert.Equal("plant.csv", Ui.Attributes<ICSVConsumerConnectionData>(host.Consumer).CsvFileName);
                 Assert.Equal(new[] { "Temperature", "Pressure", "Add new column" }, GridColumnNames(view));
+                File.WriteAllText(Path.Combine(folder, "plant.csv"), "Temperature" + s_Separator + "Pressure" + s_Separator + "Flow\n");
+                host.Settings.SetSetting("_PREDEFINED/LANGUAGE/CURRENT_GUI_LANGUAGE");
+                Assert.Equal(new[] { "Temperature", "Pressure", "Flow", "Add new column" }, GridColumnNames(view));
 
                 ClickGridRow(view, 1);
-                Assert.Equal("Pressure", Attributes<IColumnName>(host.Connection).ColumnName);
-                Assert.Equal("OLE/Binary Automation string (VT_BSTR)", Attributes<IDataType>(host.Connection).DataType);
+                Assert.Equal("Pressure", Ui.Attributes<IColumnName>(host.Connection).ColumnName);
+                Assert.Equal("OLE/Binary Automation string (VT_BSTR)", Ui.Attributes<IDataType>(host.Connection).DataType);
 
                 // the tab becomes visible again: the connection takes the column's name
                 TabControl tabs = host.Editors.Tabs;
                 tabs.SelectedIndex = 1;
                 tabs.SelectedIndex = 0;
-                Assert.Equal("Pressure", Attributes<ICoreAttributes>(host.Connection).Name);
-                Assert.Equal(ActiveConsumerView.RuntimeValues, Attributes<IActiveConsumer>(host.Connection).ActiveConsumer);
+                Assert.Equal("Pressure", Ui.Attributes<ICoreAttributes>(host.Connection).Name);
+                Assert.Equal(ActiveConsumerView.RuntimeValues, Ui.Attributes<IActiveConsumer>(host.Connection).ActiveConsumer);
             }
         }
 
@@ -104,7 +105,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                     MessageBoxWindow message = null;
                     Ui.WhileModal<MessageBoxWindow>(() => files.SelectedItem = "locked.csv", form => message = form);
                     Assert.Equal("locked.csv is in use by another process.", message.Heading);
-                    Assert.Equal("", Attributes<ICSVConsumerConnectionData>(host.Consumer).CsvFileName);
+                    Assert.Equal("", Ui.Attributes<ICSVConsumerConnectionData>(host.Consumer).CsvFileName);
                 }
                 finally
                 {

@@ -29,6 +29,8 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
             return host.Editors.Tabs.TabPages.Cast<TabPage>().Skip(before).Select(p => p.Controls[0]).ToList();
         }
 
+        public static T Attributes<T>(ICoreObject coreObject) => (T)coreObject.GetAttributeSet(typeof(T));
+
         public static T Find<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).Single();
 
         /// <summary>A new empty folder.</summary>

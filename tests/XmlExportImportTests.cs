@@ -10,8 +10,6 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
 {
     public class XmlExportImportTests
     {
-        private static T Attributes<T>(ICoreObject coreObject) => (T)coreObject.GetAttributeSet(typeof(T));
-
         /// <summary>Exports with the first host's objects and imports the node into a fresh host's.</summary>
         private static void RoundTrip(Action<CsvConsumerExample.SampleHost> set, Func<CsvConsumerExample.SampleHost, XmlNode> export,
             Action<CsvConsumerExample.SampleHost, XmlNode> import, Action<CsvConsumerExample.SampleHost, XmlNode> check)
@@ -31,7 +29,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
         {
             string folder = Ui.Folder();
             string connection = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + folder + ";Extended Properties=\"text;HDR=Yes;FMT=Delimited\"";
-            RoundTrip(host => Attributes<ICSVConsumerData>(host.Consumer).ConnectionString = connection,
+            RoundTrip(host => Ui.Attributes<ICSVConsumerData>(host.Consumer).ConnectionString = connection,
                 host => (XmlNode)new CsvGetXmls().GetConsumerXmlNode(host.Consumer),
                 (host, node) => Assert.True(new CsvSetXmls().SetConsumerCoreObject(host.Consumer, node)),
                 (host, node) =>
@@ -41,8 +39,8 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                     Assert.Equal(CommonHelper.SingletonInstance.EncryptString(connection + ";"), node["ConfigConsumerDB2"]["ProviderDBString"].InnerText);
                     Assert.Equal("DB2", node["ConfigConsumerDB2"]["DBType"].InnerText);
                     Assert.Equal("One data record per call - recordset", node["ConfigConsumerDB2"]["Description"].InnerText);
-                    Assert.Equal(connection, Attributes<ICSVConsumerData>(host.Consumer).ConnectionString);
-                    Assert.Equal(folder, Attributes<ICSVConsumerData>(host.Consumer).CSVPath);
+                    Assert.Equal(connection, Ui.Attributes<ICSVConsumerData>(host.Consumer).ConnectionString);
+                    Assert.Equal(folder, Ui.Attributes<ICSVConsumerData>(host.Consumer).CSVPath);
                 });
         }
 
@@ -53,9 +51,9 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
         {
             RoundTrip(host =>
                 {
-                    Attributes<IActiveConsumer>(host.Connection).ActiveConsumer = view;
-                    Attributes<IColumnName>(host.Connection).ColumnName = "Pressure";
-                    Attributes<ICSVConsumerConnectionData>(host.Consumer).CsvFileName = "plant.csv";
+                    Ui.Attributes<IActiveConsumer>(host.Connection).ActiveConsumer = view;
+                    Ui.Attributes<IColumnName>(host.Connection).ColumnName = "Pressure";
+                    Ui.Attributes<ICSVConsumerConnectionData>(host.Consumer).CsvFileName = "plant.csv";
                 },
                 host => (XmlNode)new CsvGetXmls().GetConsumerConnectionXmlNode(host.Connection),
                 (host, node) => Assert.True(new CsvSetXmls().SetConsumerConnectionCoreObject(host.Connection, node)),
@@ -63,10 +61,10 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                 {
                     Assert.Equal(tagFileNameConn, node.Attributes["TagFileNameConn"].Value);
                     Assert.Equal("8", node["DataType"].InnerText);
-                    Assert.Equal(view, Attributes<IActiveConsumer>(host.Connection).ActiveConsumer);
-                    Assert.Equal("Pressure", Attributes<IColumnName>(host.Connection).ColumnName);
-                    Assert.Equal("OLE/Binary Automation string (VT_BSTR)", Attributes<IDataType>(host.Connection).DataType);
-                    Assert.Equal("plant.csv", Attributes<ICSVConsumerConnectionData>(host.Consumer).CsvFileName);
+                    Assert.Equal(view, Ui.Attributes<IActiveConsumer>(host.Connection).ActiveConsumer);
+                    Assert.Equal("Pressure", Ui.Attributes<IColumnName>(host.Connection).ColumnName);
+                    Assert.Equal("OLE/Binary Automation string (VT_BSTR)", Ui.Attributes<IDataType>(host.Connection).DataType);
+                    Assert.Equal("plant.csv", Ui.Attributes<ICSVConsumerConnectionData>(host.Consumer).CsvFileName);
                 });
         }
 
@@ -76,16 +74,16 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
             string folder = Ui.Folder();
             RoundTrip(host =>
                 {
-                    var settings = Attributes<ICSVConsumerConnectionData>(host.Consumer);
+                    var settings = Ui.Attributes<ICSVConsumerConnectionData>(host.Consumer);
                     settings.ArchieveFileatMaximumEntry = true;
                     settings.ArchiveFileNameGenerationEnum = ArchiveFileNameGenerationOption.UseSerialNumber;
                     settings.UseDedicatedFileName = true;
                     settings.CustomFileName = "day.csv";
                     settings.ArchivePath = folder;
                     settings.FileNameType = "Use File Name from WinccTag";
-                    Attributes<IMaxEntries>(host.Consumer).MaxEntries = 500;
-                    Attributes<IColumnTimeStamp>(host.Consumer).ColumnForTimeStamp = "Time";
-                    Attributes<IColumnTimeStamp>(host.Consumer).Active = true;
+                    Ui.Attributes<IMaxEntries>(host.Consumer).MaxEntries = 500;
+                    Ui.Attributes<IColumnTimeStamp>(host.Consumer).ColumnForTimeStamp = "Time";
+                    Ui.Attributes<IColumnTimeStamp>(host.Consumer).Active = true;
                 },
                 host => (XmlNode)new CsvGetXmls().GetConsumerSettingsXmlNode(host.Consumer),
                 (host, node) => Assert.True(new CsvSetXmls().SetConsumerSettingsCoreObject(host.Consumer, node)),
@@ -93,16 +91,16 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                 {
                     Assert.Equal("3", node["FileSuffix"].InnerText);
                     Assert.Equal("2", node["DedicatedFileNameType"].InnerText);
-                    var settings = Attributes<ICSVConsumerConnectionData>(host.Consumer);
+                    var settings = Ui.Attributes<ICSVConsumerConnectionData>(host.Consumer);
                     Assert.True(settings.ArchieveFileatMaximumEntry);
                     Assert.Equal(ArchiveFileNameGenerationOption.UseSerialNumber, settings.ArchiveFileNameGenerationEnum);
                     Assert.True(settings.UseDedicatedFileName);
                     Assert.Equal("day.csv", settings.CustomFileName);
                     Assert.Equal(folder, settings.ArchivePath);
                     Assert.Equal("Use File Name from WinccTag", settings.FileNameType);
-                    Assert.Equal(500, Attributes<IMaxEntries>(host.Consumer).MaxEntries);
-                    Assert.Equal("Time", Attributes<IColumnTimeStamp>(host.Consumer).ColumnForTimeStamp);
-                    Assert.True(Attributes<IColumnTimeStamp>(host.Consumer).Active);
+                    Assert.Equal(500, Ui.Attributes<IMaxEntries>(host.Consumer).MaxEntries);
+                    Assert.Equal("Time", Ui.Attributes<IColumnTimeStamp>(host.Consumer).ColumnForTimeStamp);
+                    Assert.True(Ui.Attributes<IColumnTimeStamp>(host.Consumer).Active);
                 });
         }
 
