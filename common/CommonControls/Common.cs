@@ -3,7 +3,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Globalization;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
@@ -83,10 +82,6 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Common
         }
 
         public IdbcsException(string message, Exception innerException) : base(message, innerException)
-        {
-        }
-
-        protected IdbcsException(SerializationInfo info, StreamingContext context) : base(info, context)
         {
         }
     }

@@ -1,21 +1,12 @@
-using System.ComponentModel;
+using Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Common;
 
 namespace Siemens.Welrator.Hmi.WinCCIDB.CommonControls.View
 {
     /// <summary>Offers the options a property can take; nothing else is accepted.</summary>
-    public class OptionsTypeConverter : StringConverter
+    public class OptionsTypeConverter : ComboTypeConverter
     {
-        private readonly string[] m_Options;
-
-        public OptionsTypeConverter(params string[] options)
+        public OptionsTypeConverter(params string[] options) : base(options, true)
         {
-            m_Options = options;
         }
-
-        public override bool GetStandardValuesSupported(ITypeDescriptorContext context) => true;
-
-        public override bool GetStandardValuesExclusive(ITypeDescriptorContext context) => true;
-
-        public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context) => new StandardValuesCollection(m_Options);
     }
 }
