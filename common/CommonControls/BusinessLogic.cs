@@ -60,10 +60,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CommonControls.BusinessLogic
         public BaseDataLogic(T service, ICoreObject coreObject)
         {
             m_Service = service;
-            CoreObject = coreObject;
         }
-
-        public ICoreObject CoreObject { get; }
 
         public object GetService(Type serviceType) => serviceType == typeof(T) ? (object)m_Service : null;
     }
