@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Windows.Forms;
 using Siemens.Automation.ObjectFrame;
+using Siemens.Welrator.Hmi.WinCCIDB.Common;
 using Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData;
 using Xunit;
 using Controls = Siemens.Automation.UI.Controls;
@@ -39,8 +40,8 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                 Ui.Find<Controls.CheckBox>(view, "UseDedicatedFileNameCheckBox").Checked = true;
                 var type = Ui.Find<Controls.ComboBox>(view, "SelectFileNameTypeComboBox");
                 Assert.True(type.Enabled);
-                type.SelectedItem = "Use File Name from WinccTag";
-                Assert.Equal("Use File Name from WinccTag", settings.FileNameType);
+                type.SelectedItem = Resources.CSV_UseFileNameFromWinccTagComboBoxIteamResX;
+                Assert.Equal(Resources.CSV_UseFileNameFromWinccTagComboBoxIteamResX, settings.FileNameType);
                 Assert.Equal("FileNameTag", Ui.Attributes<IColumnName>(host.Connection).ColumnName);
                 Assert.Equal("FileNameTag (Tag)", Ui.Attributes<ICoreAttributes>(host.Connection).Name);
                 Assert.Equal("OLE/Binary Automation string (VT_BSTR)", Ui.Attributes<IDataType>(host.Connection).DataType);
@@ -108,7 +109,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                 Ui.Find<Controls.CheckBox>(view, "ArchiveFileatMaximumEntryCheckBox").Checked = true;
                 Ui.Find<Controls.CheckBox>(view, "UseDedicatedFileNameCheckBox").Checked = true;
                 var type = Ui.Find<Controls.ComboBox>(view, "SelectFileNameTypeComboBox");
-                Assert.Equal(new[] { "Use custom filename", "Use File Name from WinccTag" }, type.Items.Cast<string>());
+                Assert.Equal(new[] { "Use custom filename", Resources.CSV_UseFileNameFromWinccTagComboBoxIteamResX }, type.Items.Cast<string>());
 
                 // a provider of another kind (such as a curve provider) offers only the custom file name
                 var link = (CoreObject)host.Consumer.GetParent();

@@ -1,6 +1,7 @@
 using System;
 using System.Xml;
 using Siemens.Automation.ObjectFrame;
+using Siemens.Welrator.Hmi.WinCCIDB.Common;
 using Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Common;
 using Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData;
 using Siemens.Welrator.Hmi.WinCCIDB.CSV.Common;
@@ -80,7 +81,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                     settings.UseDedicatedFileName = true;
                     settings.CustomFileName = "day.csv";
                     settings.ArchivePath = folder;
-                    settings.FileNameType = "Use File Name from WinccTag";
+                    settings.FileNameType = Resources.CSV_UseFileNameFromWinccTagComboBoxIteamResX;
                     Ui.Attributes<IMaxEntries>(host.Consumer).MaxEntries = 500;
                     Ui.Attributes<IColumnTimeStamp>(host.Consumer).ColumnForTimeStamp = "Time";
                     Ui.Attributes<IColumnTimeStamp>(host.Consumer).Active = true;
@@ -97,7 +98,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                     Assert.True(settings.UseDedicatedFileName);
                     Assert.Equal("day.csv", settings.CustomFileName);
                     Assert.Equal(folder, settings.ArchivePath);
-                    Assert.Equal("Use File Name from WinccTag", settings.FileNameType);
+                    Assert.Equal(Resources.CSV_UseFileNameFromWinccTagComboBoxIteamResX, settings.FileNameType);
                     Assert.Equal(500, Ui.Attributes<IMaxEntries>(host.Consumer).MaxEntries);
                     Assert.Equal("Time", Ui.Attributes<IColumnTimeStamp>(host.Consumer).ColumnForTimeStamp);
                     Assert.True(Ui.Attributes<IColumnTimeStamp>(host.Consumer).Active);

@@ -146,6 +146,9 @@ namespace Siemens.Automation.UI.Controls
         public bool ShowUnitText { get; set; }
         public List<int> SeparatorsList { get; set; }
 
+        /// <summary>Sizes its items to its font: Mono draws no item text when the designer's height is below the font's.</summary>
+        public new int ItemHeight { get => base.ItemHeight; set { } }
+
         public MultiLanguageString MultiLanguageText
         {
             get => m_MultiLanguageText;
