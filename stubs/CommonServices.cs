@@ -95,6 +95,7 @@ namespace Siemens.Automation.CommonServices.SettingsService
     public interface ISettingsService
     {
         void AddSettingChangedEventHandler(string settingId, EventHandler<SettingChangedEventArgs> handler);
+        void RemoveSettingChangedEventHandler(string settingId, EventHandler<SettingChangedEventArgs> handler);
     }
 
     /// <summary>The host's settings service ("Siemens.Automation.CommonServices.SettingsService").</summary>
@@ -108,12 +109,18 @@ namespace Siemens.Automation.CommonServices.SettingsService
             m_Handlers[settingId] = handlers + handler;
         }
 
+        public void RemoveSettingChangedEventHandler(string settingId, EventHandler<SettingChangedEventArgs> handler)
+        {
+            m_Handlers.TryGetValue(settingId, out EventHandler<SettingChangedEventArgs> handlers);
+            m_Handlers[settingId] = handlers - handler;
+        }
+
         /// <summary>Sets a setting: the handlers registered for it are told.</summary>
         public void SetSetting(string settingId)
         {
             if (m_Handlers.TryGetValue(settingId, out EventHandler<SettingChangedEventArgs> handlers))
             {
-                handlers(this, new SettingChangedEventArgs());
+                handlers?.Invoke(this, new SettingChangedEventArgs());
             }
         }
     }

@@ -1,5 +1,7 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Siemens.Automation.Basics.DataBinding;
 using Siemens.Automation.ObjectFrame;
 using Siemens.Welrator.Hmi.WinCCIDB.Common;
 using Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData;
@@ -97,6 +99,41 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                 Type(view, "MaxEntriesTextBox", "2147483647");
                 Assert.Equal(int.MaxValue, Ui.Attributes<IMaxEntries>(host.Consumer).MaxEntries);
                 Assert.Equal("", ErrorShown.At(box));
+            }
+        }
+
+        [Fact]
+        public void PanelIsBuiltWhenTheStoredArchivePathIsNull()
+        {
+            using (var host = Ui.Host())
+            {
+                Ui.Attributes<ICSVConsumerConnectionData>(host.Consumer).ArchivePath = null;
+                Assert.Equal("Archive path:", Ui.Find<Controls.Label>(ArchiveTab(host), "ArchivePathLabel").Text);
+            }
+        }
+
+        [Fact]
+        public void ViewAdaptersTellAListenerOnceAndNotAfterItsRemoval()
+        {
+            using (var host = Ui.Host())
+            {
+                const string Data = "Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.";
+                var container = (IPropertyContainer)host.Consumer.GetService(typeof(IPropertyContainer));
+                var settings = Ui.Attributes<ICSVConsumerConnectionData>(host.Consumer);
+                var consumer = Ui.Attributes<ICSVConsumerData>(host.Consumer);
+                consumer.CSVPath = Ui.Folder();
+                File.WriteAllText(Path.Combine(consumer.CSVPath, "a.csv"), "A\n");
+                File.WriteAllText(Path.Combine(consumer.CSVPath, "b.csv"), "B\n");
+                System.Action archive = () => settings.ArchieveFileatMaximumEntry = !settings.ArchieveFileatMaximumEntry;
+                Ui.TellsAListenerOnce(new Views.CustomeFileNameTextBoxAdapter(container[Data + "CustomFileName"], host.Consumer), archive);
+                Ui.TellsAListenerOnce(new Views.SelectFileNameTypeComboBoxAdapter(container[Data + "FileNameType"], host.Consumer), archive);
+                Ui.TellsAListenerOnce(new Views.UseDedicatedFileNameCheckboxAdapter(container[Data + "UseDedicatedFileName"], host.Consumer), archive);
+                Ui.TellsAListenerOnce(new Views.ArchivePathTextBoxAdapter(container[Data + "ArchivePath"], container[Data + "ArchieveFileatMaximumEntry"], host.Consumer), archive);
+                IPropertyAdapter fileName = container[Data + "CsvFileName"];
+                Ui.TellsAListenerOnce(new Views.FileNamePropAdapter(fileName, container[typeof(ICSVConsumerData).FullName + ".CSVPath"], host.Consumer),
+                    () => consumer.CSVPath += Path.DirectorySeparatorChar);
+                Ui.TellsAListenerOnce(new BusinessLogic.FileTypePropAdapter(container[Data + "IsUtfFileFormat"], fileName, host.Consumer),
+                    () => settings.CsvFileName = settings.CsvFileName == "a.csv" ? "b.csv" : "a.csv");
             }
         }
 

@@ -1,5 +1,8 @@
+using System;
 using System.IO;
 using System.Windows.Forms;
+using Siemens.Automation.CommonServices;
+using Siemens.Automation.ObjectFrame;
 using Siemens.Automation.UI.Controls;
 using Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData;
 using Xunit;
@@ -22,6 +25,29 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                 Assert.Equal(folder, data.CSVPath);
                 Assert.Equal("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + folder + ";Extended Properties=\"text;HDR=Yes;FMT=Delimited\"", data.ConnectionString);
                 Assert.Equal("CSV, TXT:", Ui.Find<Siemens.Automation.UI.Controls.Label>(view, "CSVTEXTLabel").Text);
+            }
+        }
+
+        /// <summary>An object of which the host offers no property container.</summary>
+        private class WithoutContainer : ICoreObject, IServiceProvider
+        {
+            public object GetAttributeSet(Type attributeSetType) => null;
+            public object GetAttributeSet(Type attributeSetType, bool createIfMissing) => null;
+            public ICoreObject GetParent() => null;
+            public ICoreObject GetLinkedObject(string linkName) => null;
+            public ICoreObject GetLinkedObject(string linkName, GetLinkedObjectsFlags flags) => null;
+            public Type GetObjectType() => null;
+            public object GetService(Type serviceType) => null;
+        }
+
+        [Fact]
+        public void EditorOpensForAnObjectWithoutPropertyContainer()
+        {
+            using (var host = Ui.Host())
+            {
+                var command = new Command(ApplicationCommands.EditObject, new WithoutContainer());
+                command.Arguments["EditorFrameGroup"] = host.Editors;
+                Assert.Equal(CommandReturnCodes.Processed, new CommandTargets.ConsumerConfigCommandTarget().Execute(command).ReturnCode);
             }
         }
 

@@ -62,6 +62,19 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
         }
 
         [Fact]
+        public void AnsiFileIsWrittenInTheAnsiCodePage()
+        {
+            string folder = Ui.Folder();
+            WithDialog(folder, dialog =>
+            {
+                AddColumn(dialog, "Größe");
+                Ui.Find<Siemens.Automation.UI.Controls.TextBox>(dialog, "FileNameTextBox").Text = "ansi.csv";
+                dialog.OkButton.PerformClick();
+            });
+            Assert.Equal(Encoding.GetEncoding(1252).GetBytes("Größe" + Environment.NewLine), File.ReadAllBytes(Path.Combine(folder, "ansi.csv")));
+        }
+
+        [Fact]
         public void CreateNeedsAColumnAndACsvOrTxtNameOfMoreThanFourCharacters()
         {
             WithDialog(Ui.Folder(), dialog =>
@@ -97,6 +110,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                 AddColumn(dialog, "A");
                 Ui.Find<Siemens.Automation.UI.Controls.TextBox>(dialog, "FileNameTextBox").Text = "plant.csv";
                 Ui.WhileModal<MessageBoxWindow>(dialog.OkButton.PerformClick, form => message = form.Heading);
+                Assert.Equal(DialogResult.None, dialog.DialogResult);
             });
             Assert.Equal("A file with the same name already exists.", message);
             Assert.Equal("old", File.ReadAllText(Path.Combine(folder, "plant.csv")));

@@ -115,6 +115,33 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
         }
 
         [Fact]
+        public void ClosedViewIsNoLongerRefreshedBySettingChanges()
+        {
+            using (var host = HostWithFiles(out string folder, "plant.csv", "A\n"))
+            {
+                Control view = Ui.Open(host, host.Connection)[0];
+                Ui.Find<Siemens.Automation.UI.Controls.ComboBox>(view, "CSVFileNameComboBox").SelectedItem = "plant.csv";
+                DataGridView grid = Ui.Find<Control>(view, "CSVColumnBrowserPanel").Controls[0].Controls.OfType<DataGridView>().Single();
+                view.Dispose();
+                host.Settings.SetSetting("_PREDEFINED/LANGUAGE/CURRENT_GUI_LANGUAGE");
+                Assert.Empty(grid.Rows);
+            }
+        }
+
+        [Fact]
+        public void NewFileWithoutLinkedConsumerIsRefused()
+        {
+            using (var host = Ui.Host())
+            {
+                ((CoreObject)host.Connection.GetParent().GetParent()).Link("Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.LinkData.Consumer", null);
+                Control view = Ui.Open(host, host.Connection)[0];
+                MessageBoxWindow refused = null;
+                Ui.WhileModal<MessageBoxWindow>(Ui.Find<Siemens.Automation.UI.Controls.Button>(view, "NewCSVFileButton").PerformClick, form => refused = form);
+                Assert.Equal("Connection refused:", refused.Heading);
+            }
+        }
+
+        [Fact]
         public void FolderWithoutCsvFilesOffersNothing()
         {
             using (var host = HostWithFiles(out string folder, "readme.md", "x"))

@@ -11,6 +11,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
     {
         private const string Active = "Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.IColumnTimeStamp.Active";
         private const string Column = "Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.IColumnTimeStamp.ColumnForTimeStamp";
+        private const string ArchiveOption = "Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ArchiveFileNameGenerationExt.ArchiveFileNameGenerationOption";
 
         /// <summary>The consumer's container as the host builds it, with the folder holding these files (name, content).</summary>
         private static IPropertyContainer Consumer(CsvConsumerExample.SampleHost host, params string[] files)
@@ -58,6 +59,20 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
 
                 Choose(host, "other.csv");
                 Assert.Equal(new[] { "Stamp" }, column.TypeConverter.GetStandardValues().Cast<string>());
+            }
+        }
+
+        [Fact]
+        public void BusinessLogicAdaptersTellAListenerOnceAndNotAfterItsRemoval()
+        {
+            using (var host = Ui.Host())
+            {
+                IPropertyContainer container = Consumer(host, "plant.csv", "Time\n", "other.csv", "Stamp\n");
+                var settings = (ICSVConsumerConnectionData)host.Consumer.GetAttributeSet(typeof(ICSVConsumerConnectionData));
+                var timeStamp = (IColumnTimeStamp)host.Consumer.GetAttributeSet(typeof(IColumnTimeStamp));
+                Ui.TellsAListenerOnce(container[Active], () => Choose(host, settings.CsvFileName == "plant.csv" ? "other.csv" : "plant.csv"));
+                Ui.TellsAListenerOnce(container[Column], () => container[Active].PropertyValue = !timeStamp.Active);
+                Ui.TellsAListenerOnce(container[ArchiveOption], () => settings.ArchieveFileatMaximumEntry = !settings.ArchieveFileatMaximumEntry);
             }
         }
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using CsvConsumerExample;
+using Siemens.Automation.Basics.DataBinding;
 using Siemens.Automation.FrameApplication;
 using Siemens.Automation.ObjectFrame;
 
@@ -39,6 +40,20 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
             string folder = Path.Combine(Path.GetTempPath(), "csvtest-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             return folder;
+        }
+
+        /// <summary>Adds a listener twice and removes it once: the adapter tells it once of a change, and not after its removal.</summary>
+        public static void TellsAListenerOnce(IPropertyAdapter adapter, Action change)
+        {
+            int told = 0;
+            EventHandler<PropertyAdapterUpdateEventArgs> listener = (sender, e) => told++;
+            adapter.PropertyChanged += listener;
+            adapter.PropertyChanged += listener;
+            change();
+            Xunit.Assert.Equal(1, told);
+            adapter.PropertyChanged -= listener;
+            change();
+            Xunit.Assert.Equal(1, told);
         }
 
         /// <summary>Runs the trigger; each modal window of type T it opens is handed to the handler, then closed.</summary>

@@ -106,6 +106,18 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
         }
 
         [Fact]
+        public void ObjectsWithoutActiveConsumerOrTimeStampAreExported()
+        {
+            using (var host = new CsvConsumerExample.SampleHost())
+            {
+                var connection = new CoreObject(null, (CoreObject)host.Connection.GetParent(), typeof(IColumnName));
+                Assert.Equal("0", ((XmlNode)new CsvGetXmls().GetConsumerConnectionXmlNode(connection)).Attributes["TagFileNameConn"].Value);
+                var consumer = new CoreObject(typeof(ICSVConsumerData), (CoreObject)host.Consumer.GetParent(), typeof(ICSVConsumerConnectionData), typeof(IMaxEntries));
+                Assert.Equal("0", ((XmlNode)new CsvGetXmls().GetConsumerSettingsXmlNode(consumer))["TimeStampColumnActive"].InnerText);
+            }
+        }
+
+        [Fact]
         public void NullObjectOrNodeIsRefused()
         {
             using (var host = new CsvConsumerExample.SampleHost())

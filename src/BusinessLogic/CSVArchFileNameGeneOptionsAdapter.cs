@@ -65,11 +65,11 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.BusinessLogic
         {
             add
             {
-                if (m_ArchFileMaxEntryChkbAdp != null)
+                if (m_PropertyChanged == null && m_ArchFileMaxEntryChkbAdp != null)
                 {
                     m_ArchFileMaxEntryChkbAdp.PropertyChanged += ArchFileMaxEntryChkb_PropertyChanged;
                 }
-                if (m_MaxEntrytxtbAdp != null)
+                if (m_PropertyChanged == null && m_MaxEntrytxtbAdp != null)
                 {
                     m_MaxEntrytxtbAdp.PropertyChanged += ArchFileMaxEntryChkb_PropertyChanged;
                 }
@@ -85,12 +85,12 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.BusinessLogic
                     m_PropertyChanged -= value;
                 }
 
-                if (m_MaxEntrytxtbAdp != null)
+                if (m_PropertyChanged == null && m_MaxEntrytxtbAdp != null)
                 {
                     m_MaxEntrytxtbAdp.PropertyChanged -= ArchFileMaxEntryChkb_PropertyChanged;
                 }
 
-                if (m_ArchFileMaxEntryChkbAdp != null)
+                if (m_PropertyChanged == null && m_ArchFileMaxEntryChkbAdp != null)
                 {
                     m_ArchFileMaxEntryChkbAdp.PropertyChanged -= ArchFileMaxEntryChkb_PropertyChanged;
                 }

@@ -62,7 +62,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.BusinessLogic
         {
             add
             {
-                if (m_FileNameComboboxAdap != null)
+                if (m_PropertyChanged == null && m_FileNameComboboxAdap != null)
                 {
                     m_FileNameComboboxAdap.PropertyChanged += FileType_PropertyChanged;
                 }
@@ -77,7 +77,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.BusinessLogic
                 {
                     m_PropertyChanged -= value;
                 }
-                if (m_FileNameComboboxAdap != null)
+                if (m_PropertyChanged == null && m_FileNameComboboxAdap != null)
                 {
                     m_FileNameComboboxAdap.PropertyChanged -= FileType_PropertyChanged;
                 }
@@ -117,7 +117,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.BusinessLogic
                     if (m_FileNameComboboxAdap != null)
                     {
                         strLocation = (CoreObjectInstance.GetAttributeSet(typeof(ICSVConsumerData)) as ICSVConsumerData).CSVPath;
-                        using (var fs = new FileStream(System.IO.Path.Combine(strLocation, Convert.ToString(m_FileNameComboboxAdap.PropertyValue, CultureInfo.CreateSpecificCulture("en-US"))), FileMode.Open))
+                        using (var fs = new FileStream(System.IO.Path.Combine(strLocation, Convert.ToString(m_FileNameComboboxAdap.PropertyValue, CultureInfo.CreateSpecificCulture("en-US"))), FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                         {
                             Byte[] bReadByte = new Byte[fs.Length];
                             fs.Read(bReadByte, 0, bReadByte.Length);

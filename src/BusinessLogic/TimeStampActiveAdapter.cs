@@ -70,7 +70,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.BusinessLogic
         {
             add
             {
-                if (m_FileNameComboboxAdap != null)
+                if (m_PropertyChanged == null && m_FileNameComboboxAdap != null)
                 {
                     m_FileNameComboboxAdap.PropertyChanged += FileNameComboboxAdapter_PropertyChanged;
                 }
@@ -87,7 +87,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.BusinessLogic
                 {
                     m_PropertyChanged -= value;
                 }
-                if (m_FileNameComboboxAdap != null)
+                if (m_PropertyChanged == null && m_FileNameComboboxAdap != null)
                 {
                     m_FileNameComboboxAdap.PropertyChanged -= FileNameComboboxAdapter_PropertyChanged;
                 }

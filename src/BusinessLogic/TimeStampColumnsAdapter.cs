@@ -62,11 +62,11 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.BusinessLogic
         {
             add
             {
-                if (m_FileNameComboboxAdap != null)
+                if (m_PropertyChanged == null && m_FileNameComboboxAdap != null)
                 {
                     m_FileNameComboboxAdap.PropertyChanged += FileNameComboboxAdapter_PropertyChanged;
                 }
-                if (m_ActiveAdap != null)
+                if (m_PropertyChanged == null && m_ActiveAdap != null)
                 {
                     m_ActiveAdap.PropertyChanged += ActiveAdap_PropertyChanged;
                 }
@@ -83,9 +83,13 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.BusinessLogic
                 {
                     m_PropertyChanged -= value;
                 }
-                if (m_FileNameComboboxAdap != null)
+                if (m_PropertyChanged == null && m_FileNameComboboxAdap != null)
                 {
                     m_FileNameComboboxAdap.PropertyChanged -= FileNameComboboxAdapter_PropertyChanged;
+                }
+                if (m_PropertyChanged == null && m_ActiveAdap != null)
+                {
+                    m_ActiveAdap.PropertyChanged -= ActiveAdap_PropertyChanged;
                 }
             }
         }

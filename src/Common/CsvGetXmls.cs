@@ -147,7 +147,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Common
                     XmlAttribute tagFileNameConnAttribute = consumerConnectionDoc.CreateAttribute(CsvConstantMembers.TagFileNameConnNode);
 
                     //Value for TagFileNameConn
-                    if (activeConsumerData.ActiveConsumer == ActiveConsumerView.UseFileNameFromTagGroup)
+                    if (activeConsumerData != null && activeConsumerData.ActiveConsumer == ActiveConsumerView.UseFileNameFromTagGroup)
                     {
                         tagFileNameConnAttribute.Value = "-1";
                     }
@@ -385,7 +385,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Common
                     groupDBconsumerSettingNode.AppendChild(timeStampColumnActiveNode);
 
                     string initialValueTimeStampString = "0";
-                    if (timeStamp.Active)
+                    if (timeStamp != null && timeStamp.Active)
                         initialValueTimeStampString = "1";
                     else
                         initialValueTimeStampString = "0";

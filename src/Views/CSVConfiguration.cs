@@ -57,7 +57,10 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
       }
       UpdateUI();
       CSVTextBox.TypeEditorStyle = TextBoxEditorStyle.Directory;
-      m_CsvPathAdap.PropertyChanged += new EventHandler<PropertyAdapterUpdateEventArgs>(CsvPathAdap_PropertyChanged);
+      if (m_CsvPathAdap != null)
+      {
+        m_CsvPathAdap.PropertyChanged += new EventHandler<PropertyAdapterUpdateEventArgs>(CsvPathAdap_PropertyChanged);
+      }
     }
 
     #endregion
@@ -65,18 +68,20 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
     #region Private Methods
     private void FolderPath_Down(object sender, DropDownDialogEventArgs e)
     {
-      FolderBrowserDialog fileDialog = new FolderBrowserDialog();
-      System.Windows.Forms.DialogResult result = fileDialog.ShowDialog();
-      if (result == System.Windows.Forms.DialogResult.OK)
+      using (FolderBrowserDialog fileDialog = new FolderBrowserDialog())
       {
-        string fullPath = fileDialog.SelectedPath;
-        if (!string.IsNullOrEmpty(fullPath))
+        System.Windows.Forms.DialogResult result = fileDialog.ShowDialog();
+        if (result == System.Windows.Forms.DialogResult.OK)
         {
-          if (m_PropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.CSVPath"] != null && m_PropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.ConnectionString"] != null)
+          string fullPath = fileDialog.SelectedPath;
+          if (!string.IsNullOrEmpty(fullPath))
           {
-            m_PropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.CSVPath"].PropertyValue = fullPath;
-          }
+            if (m_PropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.CSVPath"] != null && m_PropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.ConnectionString"] != null)
+            {
+              m_PropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.CSVPath"].PropertyValue = fullPath;
+            }
 
+          }
         }
       }
     }
@@ -355,7 +360,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
             {
               fullFilePath = Convert.ToString(this.m_CustomFileNameAdap.PropertyValue, Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Common.CommonConstants.FormatProviderCultureInfo);
             }
-            fullFilePath = Path.Combine(fullFilePath, inputString);
+            fullFilePath = Path.Combine(inputString, fullFilePath);
             Path.GetFullPath(fullFilePath);
           }
           catch (Exception e)
@@ -386,13 +391,13 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
     {
       add
       {
-        if (this.m_ArchiveFileatMaximumEntryPropAdapter != null)
+        if (this.m_PropertyChanged == null && this.m_ArchiveFileatMaximumEntryPropAdapter != null)
         {
           this.m_ArchiveFileatMaximumEntryPropAdapter.PropertyChanged += this.ArchieveFileatMaximumEntryOptionChanged;
         }
 
         // Consume Property changed event of MaxEntries and ArchivePath property
-        if (this.ThisAdapter != null)
+        if (this.m_PropertyChanged == null && this.ThisAdapter != null)
         {
           this.ThisAdapter.PropertyChanged += new EventHandler<PropertyAdapterUpdateEventArgs>(ArchieveFileatMaximumEntryOptionChanged);
         }
@@ -410,12 +415,12 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
         {
           m_PropertyChanged -= value;
         }
-        if (this.m_ArchiveFileatMaximumEntryPropAdapter != null)
+        if (this.m_PropertyChanged == null && this.m_ArchiveFileatMaximumEntryPropAdapter != null)
         {
           this.m_ArchiveFileatMaximumEntryPropAdapter.PropertyChanged -= this.ArchieveFileatMaximumEntryOptionChanged;
         }
 
-        if (this.ThisAdapter != null)
+        if (this.m_PropertyChanged == null && this.ThisAdapter != null)
         {
           this.ThisAdapter.PropertyChanged -= new EventHandler<PropertyAdapterUpdateEventArgs>(ArchieveFileatMaximumEntryOptionChanged);
         }

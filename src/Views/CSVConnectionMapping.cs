@@ -131,8 +131,11 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
                     m_SelectFileNameTypeAdap.PropertyChanged += new System.EventHandler<PropertyAdapterUpdateEventArgs>(SelectFileNameAdap_PropertyChanged);
                 }
 
-                m_ArchiveFileatMaximumEntryAdap.PropertyChanged += new System.EventHandler<PropertyAdapterUpdateEventArgs>
-                    (ArchieveFileatMaximumEntryAdap_PropertyChanged);
+                if (m_ArchiveFileatMaximumEntryAdap != null)
+                {
+                    m_ArchiveFileatMaximumEntryAdap.PropertyChanged += new System.EventHandler<PropertyAdapterUpdateEventArgs>
+                        (ArchieveFileatMaximumEntryAdap_PropertyChanged);
+                }
             }
             UpdateUI();
             // Caps the max entries input at ten characters; the designer sets no limit on this
@@ -252,14 +255,16 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
         /// </summary>
         private void ArchivePathTextBox_DropDown(object sender, DropDownDialogEventArgs e)
         {
-            FolderBrowserDialog addTokenDialog = new FolderBrowserDialog();
-            if (addTokenDialog.ShowDialog() == DialogResult.OK)
+            using (FolderBrowserDialog addTokenDialog = new FolderBrowserDialog())
             {
-                if (false == String.IsNullOrEmpty(addTokenDialog.SelectedPath))
+                if (addTokenDialog.ShowDialog() == DialogResult.OK)
                 {
-                    if (null != m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchivePath"])
+                    if (false == String.IsNullOrEmpty(addTokenDialog.SelectedPath))
                     {
-                        m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchivePath"].PropertyValue = addTokenDialog.SelectedPath;
+                        if (null != m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchivePath"])
+                        {
+                            m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchivePath"].PropertyValue = addTokenDialog.SelectedPath;
+                        }
                     }
                 }
             }

@@ -71,42 +71,42 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views {
         public override event System.EventHandler<Automation.Basics.DataBinding.PropertyAdapterUpdateEventArgs> PropertyChanged {
             add {
                 // Regiter with Cause of the attribute change
-                if (this.m_ArchFileMaxEntryChkbAdp != null) {
+                if (m_PropertyChanged == null && this.m_ArchFileMaxEntryChkbAdp != null) {
                     this.m_ArchFileMaxEntryChkbAdp.PropertyChanged += new System.EventHandler<Automation.Basics.DataBinding.PropertyAdapterUpdateEventArgs>(this.ThisAdapterPropertyChanged);
                 }
 
-                if (this.m_UseDedicatedFileNameChkbAdap != null) {
+                if (m_PropertyChanged == null && this.m_UseDedicatedFileNameChkbAdap != null) {
                     this.m_UseDedicatedFileNameChkbAdap.PropertyChanged += new System.EventHandler<Automation.Basics.DataBinding.PropertyAdapterUpdateEventArgs>(this.ThisAdapterPropertyChanged);
                 }
 
-                if (this.m_SelectedFileNameComboboxAdp != null) {
+                if (m_PropertyChanged == null && this.m_SelectedFileNameComboboxAdp != null) {
                     this.m_SelectedFileNameComboboxAdp.PropertyChanged += new System.EventHandler<Automation.Basics.DataBinding.PropertyAdapterUpdateEventArgs>(this.ThisAdapterPropertyChanged);
+                }
+
+                if (m_PropertyChanged == null && this.ThisAdapter != null) {
+                    this.ThisAdapter.PropertyChanged += new System.EventHandler<Automation.Basics.DataBinding.PropertyAdapterUpdateEventArgs>(this.ThisAdapterPropertyChanged);
                 }
 
                 if (m_PropertyChanged == null || m_PropertyChanged.GetInvocationList() == null || !m_PropertyChanged.GetInvocationList().Contains(value))
                     m_PropertyChanged += value;
-
-                if (this.ThisAdapter != null) {
-                    this.ThisAdapter.PropertyChanged += new System.EventHandler<Automation.Basics.DataBinding.PropertyAdapterUpdateEventArgs>(this.ThisAdapterPropertyChanged);
-                }
             }
             remove {
-                // Un-register with Cause of the attribute change
-                if (this.ThisAdapter != null) {
-                    this.ThisAdapter.PropertyChanged -= new System.EventHandler<Automation.Basics.DataBinding.PropertyAdapterUpdateEventArgs>(this.ThisAdapterPropertyChanged);
-                }
-
                 if (m_PropertyChanged != null)
                     m_PropertyChanged -= value;
-                if (this.m_UseDedicatedFileNameChkbAdap != null) {
+
+                // Un-register with Cause of the attribute change
+                if (m_PropertyChanged == null && this.ThisAdapter != null) {
+                    this.ThisAdapter.PropertyChanged -= new System.EventHandler<Automation.Basics.DataBinding.PropertyAdapterUpdateEventArgs>(this.ThisAdapterPropertyChanged);
+                }
+                if (m_PropertyChanged == null && this.m_UseDedicatedFileNameChkbAdap != null) {
                     this.m_UseDedicatedFileNameChkbAdap.PropertyChanged -= new System.EventHandler<Automation.Basics.DataBinding.PropertyAdapterUpdateEventArgs>(this.ThisAdapterPropertyChanged);
                 }
 
-                if (this.m_ArchFileMaxEntryChkbAdp != null) {
+                if (m_PropertyChanged == null && this.m_ArchFileMaxEntryChkbAdp != null) {
                     this.m_ArchFileMaxEntryChkbAdp.PropertyChanged -= new System.EventHandler<Automation.Basics.DataBinding.PropertyAdapterUpdateEventArgs>(this.ThisAdapterPropertyChanged);
                 }
 
-                if (this.m_SelectedFileNameComboboxAdp != null) {
+                if (m_PropertyChanged == null && this.m_SelectedFileNameComboboxAdp != null) {
                     this.m_SelectedFileNameComboboxAdp.PropertyChanged -= new System.EventHandler<Automation.Basics.DataBinding.PropertyAdapterUpdateEventArgs>(this.ThisAdapterPropertyChanged);
                 }
             }

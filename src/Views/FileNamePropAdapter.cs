@@ -75,8 +75,8 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
                         //Populate CSV File Name List from the Path
                         foreach (string name in Directory.GetFiles(m_CsvPath))
                         {
-                            if (name.EndsWith(".csv") ||
-                                name.EndsWith(".txt"))
+                            if (name.EndsWith(".csv", StringComparison.OrdinalIgnoreCase) ||
+                                name.EndsWith(".txt", StringComparison.OrdinalIgnoreCase))
                             {
                                 items.Add(Path.GetFileName(name));
                             }
@@ -114,7 +114,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
         {
             add
             {
-                if (m_FilePathTextBoxAdap != null)
+                if (m_PropertyChanged == null && m_FilePathTextBoxAdap != null)
                 {
                     m_FilePathTextBoxAdap.PropertyChanged +=
                         FilePathTextBoxAdap_PropertyChanged;
@@ -134,7 +134,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
                     m_PropertyChanged -= value;
                 }
 
-                if (m_FilePathTextBoxAdap != null)
+                if (m_PropertyChanged == null && m_FilePathTextBoxAdap != null)
                 {
                     m_FilePathTextBoxAdap.PropertyChanged -=
                         FilePathTextBoxAdap_PropertyChanged;

@@ -134,6 +134,10 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
 						str = (linkedObject.GetAttributeSet(typeof(ICSVConsumerData)) as ICSVConsumerData).CSVPath;
 					}
 				}
+				if (linkedObject == null)
+				{
+					return;
+				}
 				if (!string.IsNullOrEmpty(str) && !string.IsNullOrEmpty(this.FileNameTextBox.Text) && File.Exists(Path.Combine(str, this.FileNameTextBox.Text)))
 				{
 					Siemens.Automation.UI.Controls.MessageBox.Show(Resources.COM_SameFileNameResX, string.Empty, Resources.COM_Message_ErrorResX, Siemens.Automation.UI.Controls.MessageBoxButtons.OK, Siemens.Automation.UI.Controls.MessageBoxIcon.Error);
@@ -185,7 +189,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
 				{
 					stringBuilder.AppendLine(string.Join(str1.ToString(new CultureInfo("en-US")), strArrays1[i]));
 				}
-				using (StreamWriter streamWriter = File.AppendText(Path.Combine(str, this.FileNameTextBox.Text)))
+				using (StreamWriter streamWriter = new StreamWriter(Path.Combine(str, this.FileNameTextBox.Text), true, this.m_EncodingFileFormat == "UTF-8" ? new UTF8Encoding(false) : Encoding.GetEncoding(CultureInfo.CurrentCulture.TextInfo.ANSICodePage)))
 				{
 					streamWriter.Write(stringBuilder);
 				}
@@ -197,6 +201,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
 					service["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.CSVPath"].PropertyValue = string.Empty;
 					service["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.CSVPath"].PropertyValue = str;
 				}
+				base.DialogResult = DialogResult.OK;
 			}
 			catch (Exception exception)
 			{
@@ -208,10 +213,6 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
 				{
 					throw;
 				}
-			}
-			finally
-			{
-				base.DialogResult = DialogResult.OK;
 			}
 		}
 
@@ -458,6 +459,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
 				return;
 			}
 			this.ColumnListBox.Items.Remove(this.ColumnListBox.SelectedItem);
+			this.AddButton.Enabled = true;
 			List<string> strs = new List<string>();
 			foreach (object item in this.ColumnListBox.Items)
 			{

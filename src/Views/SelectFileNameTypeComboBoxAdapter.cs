@@ -71,14 +71,19 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
         {
             add
             {
-                if (null != m_ArchFileMaxEntryChkbAdp)
+                if (null == m_PropertyChanged && null != m_ArchFileMaxEntryChkbAdp)
                 {
                     m_ArchFileMaxEntryChkbAdp.PropertyChanged += ThisAdapterPropertyChanged;
                 }
 
-                if (null != m_UseDedicatedFileNameChkbAdap)
+                if (null == m_PropertyChanged && null != m_UseDedicatedFileNameChkbAdap)
                 {
                     m_UseDedicatedFileNameChkbAdap.PropertyChanged += ThisAdapterPropertyChanged;
+                }
+
+                if (null == m_PropertyChanged && null != ThisAdapter)
+                {
+                    ThisAdapter.PropertyChanged += ThisAdapterPropertyChanged;
                 }
 
                 if (null == m_PropertyChanged || null == m_PropertyChanged.GetInvocationList() ||
@@ -86,31 +91,26 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
                 {
                     m_PropertyChanged += value;
                 }
-
-                if (null != ThisAdapter)
-                {
-                    ThisAdapter.PropertyChanged += ThisAdapterPropertyChanged;
-                }
             }
 
             remove
             {
-                if (null != ThisAdapter)
-                {
-                    ThisAdapter.PropertyChanged -= ThisAdapterPropertyChanged;
-                }
-
                 if (null != m_PropertyChanged)
                 {
                     m_PropertyChanged -= value;
                 }
 
-                if (null != m_UseDedicatedFileNameChkbAdap)
+                if (null == m_PropertyChanged && null != ThisAdapter)
+                {
+                    ThisAdapter.PropertyChanged -= ThisAdapterPropertyChanged;
+                }
+
+                if (null == m_PropertyChanged && null != m_UseDedicatedFileNameChkbAdap)
                 {
                     m_UseDedicatedFileNameChkbAdap.PropertyChanged -= ThisAdapterPropertyChanged;
                 }
 
-                if (null != m_ArchFileMaxEntryChkbAdp)
+                if (null == m_PropertyChanged && null != m_ArchFileMaxEntryChkbAdp)
                 {
                     m_ArchFileMaxEntryChkbAdp.PropertyChanged -= ThisAdapterPropertyChanged;
                 }
@@ -124,7 +124,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
         {
             get
             {
-                if (Convert.ToBoolean((m_CoreObject.GetAttributeSet(typeof(ICSVConsumerConnectionData)) as ICSVConsumerConnectionData).UseDedicatedFileName, new CultureInfo("en-US")) &&
+                if (m_CoreObject != null && Convert.ToBoolean((m_CoreObject.GetAttributeSet(typeof(ICSVConsumerConnectionData)) as ICSVConsumerConnectionData).UseDedicatedFileName, new CultureInfo("en-US")) &&
                      Convert.ToBoolean((m_CoreObject.GetAttributeSet(typeof(ICSVConsumerConnectionData)) as ICSVConsumerConnectionData).ArchieveFileatMaximumEntry, new CultureInfo("en-US")))
                 {
                     return true;

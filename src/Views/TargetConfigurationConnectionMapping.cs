@@ -258,24 +258,24 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
                                 string csvNameWithPath = Path.Combine(m_CsvPath.CSVPath, Convert.ToString(m_CsvFileAdap.PropertyValue, new System.Globalization.CultureInfo("en-US")));
                                 if (!string.IsNullOrEmpty(csvNameWithPath) && File.Exists(csvNameWithPath))
                                 {
-                                    StreamReader srFile = new StreamReader(csvNameWithPath);
-                                    string line = srFile.ReadLine();
-                                    if (!string.IsNullOrEmpty(line))
+                                    using (StreamReader srFile = new StreamReader(csvNameWithPath))
                                     {
-                                        FileSeparator sepObj = new FileSeparator();
-                                        char separator = sepObj.FindSeparator();
-                                        string[] columnNames = line.Split(separator).Select(sValue => sValue.Trim()).ToArray();
-
-                                        foreach (var columnName in columnNames)
+                                        string line = srFile.ReadLine();
+                                        if (!string.IsNullOrEmpty(line))
                                         {
-                                            if (!string.IsNullOrEmpty(columnName))
+                                            FileSeparator sepObj = new FileSeparator();
+                                            char separator = sepObj.FindSeparator();
+                                            string[] columnNames = line.Split(separator).Select(sValue => sValue.Trim()).ToArray();
+
+                                            foreach (var columnName in columnNames)
                                             {
-                                                m_CsvMappingDataTable.Rows.Add(columnName, "System.String");
+                                                if (!string.IsNullOrEmpty(columnName))
+                                                {
+                                                    m_CsvMappingDataTable.Rows.Add(columnName, "System.String");
+                                                }
                                             }
                                         }
                                     }
-
-                                    srFile.Close();
                                     m_CsvMappingDataTable.Rows.Add(Siemens.Welrator.Hmi.WinCCIDB.Common.Resources.COM_AddNewColumnResX, string.Empty);
                                 }
                             }
@@ -349,8 +349,8 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
                     if (csvConsumerObj != null)
                     {
                         consumerObj = csvConsumerObj.GetLinkedObject("Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.LinkData.Consumer");
-                        ICSVConsumerData csvConsumerData = consumerObj.GetAttributeSet(typeof(ICSVConsumerData), false) as ICSVConsumerData;
-                        directoryPath = csvConsumerData.CSVPath;
+                        ICSVConsumerData csvConsumerData = consumerObj?.GetAttributeSet(typeof(ICSVConsumerData), false) as ICSVConsumerData;
+                        directoryPath = csvConsumerData?.CSVPath;
                     }
                 }
             }
@@ -362,6 +362,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
                     RefreshGrid();
                 }
                 m_NewCSV.Close();
+                m_NewCSV.Dispose();
             }
             else
             {
@@ -395,6 +396,11 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
                 if (m_CsvFileAdap != null)
                 {
                     m_CsvFileAdap.PropertyChanged -= new EventHandler<PropertyAdapterUpdateEventArgs>(this.CsvFileAdap_PropertyChanged);
+                }
+
+                if (m_SettingsService != null)
+                {
+                    m_SettingsService.RemoveSettingChangedEventHandler("_PREDEFINED/LANGUAGE/CURRENT_GUI_LANGUAGE", SettingsService_UILanguageSettingChanged);
                 }
 
                 if (components != null)

@@ -45,9 +45,14 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
         {
             add
             {
-                if (null != m_ArchFileMaxEntryChkbAdp) 
+                if (null == m_PropertyChanged && null != m_ArchFileMaxEntryChkbAdp) 
                 {
                     m_ArchFileMaxEntryChkbAdp.PropertyChanged += this.ArchFileMaxEntryChkb_PropertyChanged;
+                }
+
+                if (null == m_PropertyChanged && null != ThisAdapter)
+                {
+                   ThisAdapter.PropertyChanged += ThisAdapterPropertyChanged;
                 }
 
                 if (null == m_PropertyChanged || null == m_PropertyChanged.GetInvocationList() ||
@@ -55,26 +60,21 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
                 {
                    m_PropertyChanged += value;
                 }
-
-                if (null != ThisAdapter)
-                {
-                   ThisAdapter.PropertyChanged += ThisAdapterPropertyChanged;
-                }
             }
 
             remove
             {
-                if (null != ThisAdapter)
-                {
-                   ThisAdapter.PropertyChanged -= ThisAdapterPropertyChanged;
-                }
-
                 if (null != m_PropertyChanged)
                 {
                    m_PropertyChanged -= value;
                 }
 
-                if (null != m_ArchFileMaxEntryChkbAdp) 
+                if (null == m_PropertyChanged && null != ThisAdapter)
+                {
+                   ThisAdapter.PropertyChanged -= ThisAdapterPropertyChanged;
+                }
+
+                if (null == m_PropertyChanged && null != m_ArchFileMaxEntryChkbAdp) 
                 {
                    m_ArchFileMaxEntryChkbAdp.PropertyChanged -= this.ArchFileMaxEntryChkb_PropertyChanged;
                 }
@@ -90,7 +90,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
         {
             get
             {
-                if (Convert.ToBoolean((m_CoreObject.GetAttributeSet(typeof(ICSVConsumerConnectionData)) as ICSVConsumerConnectionData).ArchieveFileatMaximumEntry, new CultureInfo("en-US")))
+                if (m_CoreObject != null && Convert.ToBoolean((m_CoreObject.GetAttributeSet(typeof(ICSVConsumerConnectionData)) as ICSVConsumerConnectionData).ArchieveFileatMaximumEntry, new CultureInfo("en-US")))
                 {
                     return true;
                 }
