@@ -70,7 +70,8 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                 AddColumn(dialog, "Größe");
                 Ui.Find<Siemens.Automation.UI.Controls.TextBox>(dialog, "FileNameTextBox").Text = "ansi.csv";
                 dialog.OkButton.PerformClick();
-            });
+            }, (host, view) => Assert.Equal(new[] { "Größe", "Add new column" },
+                Ui.Find<Control>(view, "CSVColumnBrowserPanel").Controls[0].Controls.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value)));
             Assert.Equal(Encoding.GetEncoding(1252).GetBytes("Größe" + Environment.NewLine), File.ReadAllBytes(Path.Combine(folder, "ansi.csv")));
         }
 

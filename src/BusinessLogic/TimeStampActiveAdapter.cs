@@ -167,7 +167,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.BusinessLogic
                         {
                             string strPath = (consumer.GetAttributeSet(typeof(ICSVConsumerData)) as ICSVConsumerData).CSVPath;
                             string strFileName = (consumer.GetAttributeSet(typeof(ICSVConsumerConnectionData)) as ICSVConsumerConnectionData).CsvFileName;
-                            System.IO.StreamReader file = new System.IO.StreamReader(Path.Combine(strPath, strFileName));
+                            System.IO.StreamReader file = new System.IO.StreamReader(Path.Combine(strPath, strFileName), System.Text.Encoding.GetEncoding(System.Globalization.CultureInfo.CurrentCulture.TextInfo.ANSICodePage), true);
                             string line = file.ReadLine();
                             if (!string.IsNullOrEmpty(line))
                             {

@@ -187,7 +187,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.BusinessLogic
                             string strFileName = (consumer.GetAttributeSet(typeof(ICSVConsumerConnectionData)) as ICSVConsumerConnectionData).CsvFileName;
                             if(!string.IsNullOrEmpty(strPath) && !string.IsNullOrEmpty(strFileName))
                             {
-                                StreamReader file = new StreamReader(Path.Combine(strPath, strFileName));
+                                StreamReader file = new StreamReader(Path.Combine(strPath, strFileName), System.Text.Encoding.GetEncoding(System.Globalization.CultureInfo.CurrentCulture.TextInfo.ANSICodePage), true);
                                 string line = file.ReadLine();
                                 if (!string.IsNullOrEmpty(line))
                                 {

@@ -258,7 +258,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
                                 string csvNameWithPath = Path.Combine(m_CsvPath.CSVPath, Convert.ToString(m_CsvFileAdap.PropertyValue, new System.Globalization.CultureInfo("en-US")));
                                 if (!string.IsNullOrEmpty(csvNameWithPath) && File.Exists(csvNameWithPath))
                                 {
-                                    using (StreamReader srFile = new StreamReader(csvNameWithPath))
+                                    using (StreamReader srFile = new StreamReader(csvNameWithPath, System.Text.Encoding.GetEncoding(System.Globalization.CultureInfo.CurrentCulture.TextInfo.ANSICodePage), true))
                                     {
                                         string line = srFile.ReadLine();
                                         if (!string.IsNullOrEmpty(line))
