@@ -56,8 +56,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                 byte[] expected = new byte[] { 0xEF, 0xBB, 0xBF }.Concat(Encoding.UTF8.GetBytes("Pressure" + separator + "Temperature" + Environment.NewLine)).ToArray();
                 Assert.Equal(expected, File.ReadAllBytes(Path.Combine(folder, "plant.csv")));
                 Assert.Equal("plant.csv", ((ICSVConsumerConnectionData)host.Consumer.GetAttributeSet(typeof(ICSVConsumerConnectionData))).CsvFileName);
-                DataGridView grid = Ui.Find<Control>(view, "CSVColumnBrowserPanel").Controls[0].Controls.OfType<DataGridView>().Single();
-                Assert.Equal(new[] { "Pressure", "Temperature", "Add new column" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
+                Assert.Equal(new[] { "Pressure", "Temperature", "Add new column" }, TargetConfigurationTests.GridColumnNames(view));
             });
         }
 
@@ -70,8 +69,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
                 AddColumn(dialog, "Größe");
                 Ui.Find<Siemens.Automation.UI.Controls.TextBox>(dialog, "FileNameTextBox").Text = "ansi.csv";
                 dialog.OkButton.PerformClick();
-            }, (host, view) => Assert.Equal(new[] { "Größe", "Add new column" },
-                Ui.Find<Control>(view, "CSVColumnBrowserPanel").Controls[0].Controls.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value)));
+            }, (host, view) => Assert.Equal(new[] { "Größe", "Add new column" }, TargetConfigurationTests.GridColumnNames(view)));
             Assert.Equal(Encoding.GetEncoding(1252).GetBytes("Größe" + Environment.NewLine), File.ReadAllBytes(Path.Combine(folder, "ansi.csv")));
         }
 

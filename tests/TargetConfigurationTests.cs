@@ -30,13 +30,12 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
             return host;
         }
 
-        private static string[] GridColumnNames(Control view) =>
-            Ui.Find<Control>(view, "CSVColumnBrowserPanel").Controls[0].Controls.OfType<DataGridView>().Single()
-                .Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[0].Value)).ToArray();
+        internal static string[] GridColumnNames(Control view) =>
+            Ui.Grid(view).Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[0].Value)).ToArray();
 
         internal static void ClickGridRow(Control view, int row)
         {
-            DataGridView grid = Ui.Find<Control>(view, "CSVColumnBrowserPanel").Controls[0].Controls.OfType<DataGridView>().Single();
+            DataGridView grid = Ui.Grid(view);
             typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, row) });
         }
@@ -121,7 +120,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
             {
                 Control view = Ui.Open(host, host.Connection)[0];
                 Ui.Find<Siemens.Automation.UI.Controls.ComboBox>(view, "CSVFileNameComboBox").SelectedItem = "plant.csv";
-                DataGridView grid = Ui.Find<Control>(view, "CSVColumnBrowserPanel").Controls[0].Controls.OfType<DataGridView>().Single();
+                DataGridView grid = Ui.Grid(view);
                 view.Dispose();
                 host.Settings.SetSetting("_PREDEFINED/LANGUAGE/CURRENT_GUI_LANGUAGE");
                 Assert.Empty(grid.Rows);

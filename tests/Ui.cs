@@ -34,6 +34,9 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Tests
 
         public static T Find<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).Single();
 
+        /// <summary>The column browser's grid on the target configuration tab.</summary>
+        public static DataGridView Grid(Control view) => Find<Control>(view, "CSVColumnBrowserPanel").Controls[0].Controls.OfType<DataGridView>().Single();
+
         /// <summary>A new empty folder.</summary>
         public static string Folder()
         {
