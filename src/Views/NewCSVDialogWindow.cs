@@ -4,6 +4,7 @@ using Siemens.Automation.ObjectFrame;
 using Siemens.Welrator.Hmi.WinCCIDB.Common;
 using Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Common;
 using Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData;
+using Siemens.Welrator.Hmi.WinCCIDB.CSV.Common;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -86,14 +87,11 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
 			NewCSVDialogWindow.s_Counter++;
 			if (string.IsNullOrEmpty(this.ColumnNameTextBox.Text))
 			{
-				object[] count = new object[] { (this.ColumnListBox.Items.Count + 1).ToString(new CultureInfo("en-US")), ":   SpalteNr  ", NewCSVDialogWindow.s_Counter };
-				this.ColumnListBox.Items.Add(string.Concat(count));
+				this.ColumnListBox.Items.Add(string.Concat((this.ColumnListBox.Items.Count + 1).ToString(new CultureInfo("en-US")), ":   SpalteNr  ", NewCSVDialogWindow.s_Counter));
 			}
 			else
 			{
-				ListBox columnListBox = this.ColumnListBox;
-				object[] str = new object[] { (this.ColumnListBox.Items.Count + 1).ToString(new CultureInfo("en-US")), ":   ", this.ColumnNameTextBox.Text };
-				columnListBox.Items.Add(string.Concat(str));
+				this.ColumnListBox.Items.Add(string.Concat((this.ColumnListBox.Items.Count + 1).ToString(new CultureInfo("en-US")), ":   ", this.ColumnNameTextBox.Text));
 			}
 			if (this.ColumnListBox.Items.Count == 80)
 			{
@@ -123,7 +121,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
 		{
 			try
 			{
-				string str = string.Empty;
+				string csvPath = string.Empty;
 				ICoreObject linkedObject = null;
 				if (this.m_CoreObject != null && this.m_CoreObject.GetParent() != null && this.m_CoreObject.GetParent().GetParent() != null)
 				{
@@ -131,75 +129,67 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
 					linkedObject = parentObject.GetLinkedObject("Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.LinkData.Consumer", GetLinkedObjectsFlags.GetByEndpoint2BlockObjectMask | GetLinkedObjectsFlags.GetOnlySpecifiedObjects | GetLinkedObjectsFlags.GetByEndpoint1BlockObjectMask | GetLinkedObjectsFlags.MustHaveRootObjectPath);
 					if (linkedObject != null && linkedObject.GetAttributeSet(typeof(ICSVConsumerData), false) != null)
 					{
-						str = (linkedObject.GetAttributeSet(typeof(ICSVConsumerData)) as ICSVConsumerData).CSVPath;
+						csvPath = (linkedObject.GetAttributeSet(typeof(ICSVConsumerData)) as ICSVConsumerData).CSVPath;
 					}
 				}
 				if (linkedObject == null)
 				{
 					return;
 				}
-				if (!string.IsNullOrEmpty(str) && !string.IsNullOrEmpty(this.FileNameTextBox.Text) && File.Exists(Path.Combine(str, this.FileNameTextBox.Text)))
+				if (!string.IsNullOrEmpty(csvPath) && !string.IsNullOrEmpty(this.FileNameTextBox.Text) && File.Exists(Path.Combine(csvPath, this.FileNameTextBox.Text)))
 				{
 					Siemens.Automation.UI.Controls.MessageBox.Show(Resources.COM_SameFileNameResX, string.Empty, Resources.COM_Message_ErrorResX, Siemens.Automation.UI.Controls.MessageBoxButtons.OK, Siemens.Automation.UI.Controls.MessageBoxIcon.Error);
 					return;
 				}
-				using (FileStream fileStream = new FileStream(Path.Combine(str, this.FileNameTextBox.Text), FileMode.OpenOrCreate))
+				using (FileStream fileStream = new FileStream(Path.Combine(csvPath, this.FileNameTextBox.Text), FileMode.OpenOrCreate))
 				{
-					byte[] numArray = new byte[fileStream.Length];
-					fileStream.Read(numArray, 0, numArray.Length);
+					byte[] content = new byte[fileStream.Length];
+					fileStream.Read(content, 0, content.Length);
 					if (this.m_EncodingFileFormat == "UTF-8")
 					{
-						byte[] numArray1 = new byte[numArray.Length + 3];
-						numArray1[0] = 239;
-						numArray1[1] = 187;
-						numArray1[2] = 191;
-						Array.Copy(numArray, 0, numArray1, 3, numArray.Length);
-						fileStream.Write(numArray1, 0, numArray1.Length);
+						byte[] contentWithBom = new byte[content.Length + 3];
+						contentWithBom[0] = 239;
+						contentWithBom[1] = 187;
+						contentWithBom[2] = 191;
+						Array.Copy(content, 0, contentWithBom, 3, content.Length);
+						fileStream.Write(contentWithBom, 0, contentWithBom.Length);
 						fileStream.Close();
 					}
 				}
-				ListBox.ObjectCollection items = this.ColumnListBox.Items;
 				FileSeparator fileSeparator = new FileSeparator();
-				char str1 = fileSeparator.FindSeparator();
-				if (str1.ToString(new CultureInfo("en-US")).Length == 0)
+				char separator = fileSeparator.FindSeparator();
+				if (separator.ToString(new CultureInfo("en-US")).Length == 0)
 				{
 					string currentCulture = System.Threading.Thread.CurrentThread.CurrentCulture.ToString();
-					if (currentCulture == "de-DE")
+					if (currentCulture == CsvConstantMembers.GermanCulture)
 					{
-						str1 = ';';
+						separator = CsvConstantMembers.SemiColonSeparator;
 					}
 					else
 					{
-						str1 = ',';
+						separator = CsvConstantMembers.Commaseparator;
 					}
 				}
-				string[] strArrays = new string[items.Count];
-				int num = 0;
-				foreach (object item in items)
+				string[] columnNames = new string[this.ColumnListBox.Items.Count];
+				int index = 0;
+				foreach (object item in this.ColumnListBox.Items)
 				{
-					string str2 = item.ToString();
-					str2 = str2.Remove(0, item.ToString().IndexOf(":", StringComparison.OrdinalIgnoreCase) + 1).TrimStart(new char[0]);
-					strArrays[num] = Convert.ToString(str2, new CultureInfo("en-US"));
-					num++;
+					string itemText = item.ToString();
+					columnNames[index] = itemText.Remove(0, itemText.IndexOf(":", StringComparison.OrdinalIgnoreCase) + 1).TrimStart();
+					index++;
 				}
-				string[][] strArrays1 = new string[][] { strArrays };
-				int length = strArrays1.GetLength(0);
 				StringBuilder stringBuilder = new StringBuilder();
-				for (int i = 0; i < length; i++)
-				{
-					stringBuilder.AppendLine(string.Join(str1.ToString(new CultureInfo("en-US")), strArrays1[i]));
-				}
-				using (StreamWriter streamWriter = new StreamWriter(Path.Combine(str, this.FileNameTextBox.Text), true, this.m_EncodingFileFormat == "UTF-8" ? new UTF8Encoding(false) : Encoding.GetEncoding(CultureInfo.CurrentCulture.TextInfo.ANSICodePage)))
+				stringBuilder.AppendLine(string.Join(separator.ToString(new CultureInfo("en-US")), columnNames));
+				using (StreamWriter streamWriter = new StreamWriter(Path.Combine(csvPath, this.FileNameTextBox.Text), true, this.m_EncodingFileFormat == "UTF-8" ? new UTF8Encoding(false) : Encoding.GetEncoding(CultureInfo.CurrentCulture.TextInfo.ANSICodePage)))
 				{
 					streamWriter.Write(stringBuilder);
 				}
-				IServiceProvider linkedObject1 = (IServiceProvider)linkedObject;
-				IPropertyContainer service = linkedObject1.GetService(typeof(IPropertyContainer)) as IPropertyContainer;
-				if (service != null && service["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.CSVPath"] != null && service["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.CsvFileName"] != null)
+				IPropertyContainer propertyContainer = ((IServiceProvider)linkedObject).GetService(typeof(IPropertyContainer)) as IPropertyContainer;
+				if (propertyContainer != null && propertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.CSVPath"] != null && propertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.CsvFileName"] != null)
 				{
-					service["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.CsvFileName"].PropertyValue = this.FileNameTextBox.Text;
-					service["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.CSVPath"].PropertyValue = string.Empty;
-					service["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.CSVPath"].PropertyValue = str;
+					propertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.CsvFileName"].PropertyValue = this.FileNameTextBox.Text;
+					propertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.CSVPath"].PropertyValue = string.Empty;
+					propertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.CSVPath"].PropertyValue = csvPath;
 				}
 				base.DialogResult = DialogResult.OK;
 			}
@@ -221,14 +211,14 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
 			this.m_Itemindex = this.ColumnListBox.SelectedIndex;
 			if (this.m_Itemindex >= 0 && this.m_Itemindex < this.ColumnListBox.Items.Count - 1)
 			{
-				string str = this.ColumnListBox.Items[this.m_Itemindex].ToString();
-				string str1 = str.Substring(0, str.IndexOf(":", StringComparison.OrdinalIgnoreCase));
-				str = str.Remove(0, str.IndexOf(":", StringComparison.OrdinalIgnoreCase));
-				string str2 = this.ColumnListBox.Items[this.m_Itemindex + 1].ToString();
-				string str3 = str2.Substring(0, str2.IndexOf(":", StringComparison.OrdinalIgnoreCase));
-				str2 = str2.Remove(0, str2.IndexOf(":", StringComparison.OrdinalIgnoreCase));
-				this.ColumnListBox.Items[this.m_Itemindex] = string.Concat(str1, str2);
-				this.ColumnListBox.Items[this.m_Itemindex + 1] = string.Concat(str3, str);
+				string selectedColumn = this.ColumnListBox.Items[this.m_Itemindex].ToString();
+				string selectedNumber = selectedColumn.Substring(0, selectedColumn.IndexOf(":", StringComparison.OrdinalIgnoreCase));
+				selectedColumn = selectedColumn.Remove(0, selectedColumn.IndexOf(":", StringComparison.OrdinalIgnoreCase));
+				string neighbourColumn = this.ColumnListBox.Items[this.m_Itemindex + 1].ToString();
+				string neighbourNumber = neighbourColumn.Substring(0, neighbourColumn.IndexOf(":", StringComparison.OrdinalIgnoreCase));
+				neighbourColumn = neighbourColumn.Remove(0, neighbourColumn.IndexOf(":", StringComparison.OrdinalIgnoreCase));
+				this.ColumnListBox.Items[this.m_Itemindex] = string.Concat(selectedNumber, neighbourColumn);
+				this.ColumnListBox.Items[this.m_Itemindex + 1] = string.Concat(neighbourNumber, selectedColumn);
 				this.ColumnListBox.SetSelected(this.m_Itemindex + 1, true);
 			}
 		}
@@ -460,18 +450,16 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
 			}
 			this.ColumnListBox.Items.Remove(this.ColumnListBox.SelectedItem);
 			this.AddButton.Enabled = true;
-			List<string> strs = new List<string>();
+			List<string> columns = new List<string>();
 			foreach (object item in this.ColumnListBox.Items)
 			{
-				strs.Add(item.ToString());
+				columns.Add(item.ToString());
 			}
 			this.ColumnListBox.Items.Clear();
-			foreach (string str in strs)
+			foreach (string column in columns)
 			{
-				string str1 = str.Remove(0, str.IndexOf(":", StringComparison.OrdinalIgnoreCase));
-				ListBox columnListBox = this.ColumnListBox;
-				object[] count = new object[] { (this.ColumnListBox.Items.Count + 1).ToString(new CultureInfo("en-US")), str1 };
-				columnListBox.Items.Add(string.Concat(count));
+				string columnWithoutNumber = column.Remove(0, column.IndexOf(":", StringComparison.OrdinalIgnoreCase));
+				this.ColumnListBox.Items.Add(string.Concat((this.ColumnListBox.Items.Count + 1).ToString(new CultureInfo("en-US")), columnWithoutNumber));
 			}
 			if (this.ColumnListBox.Items.Count > this.m_Itemindex)
 			{
@@ -496,14 +484,14 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
 			this.m_Itemindex = this.ColumnListBox.SelectedIndex;
 			if (this.m_Itemindex > 0)
 			{
-				string str = this.ColumnListBox.Items[this.m_Itemindex].ToString();
-				string str1 = str.Substring(0, str.IndexOf(":", StringComparison.OrdinalIgnoreCase));
-				str = str.Remove(0, str.IndexOf(":", StringComparison.OrdinalIgnoreCase));
-				string str2 = this.ColumnListBox.Items[this.m_Itemindex - 1].ToString();
-				string str3 = str2.Substring(0, str2.IndexOf(":", StringComparison.OrdinalIgnoreCase));
-				str2 = str2.Remove(0, str2.IndexOf(":", StringComparison.OrdinalIgnoreCase));
-				this.ColumnListBox.Items[this.m_Itemindex] = string.Concat(str1, str2);
-				this.ColumnListBox.Items[this.m_Itemindex - 1] = string.Concat(str3, str);
+				string selectedColumn = this.ColumnListBox.Items[this.m_Itemindex].ToString();
+				string selectedNumber = selectedColumn.Substring(0, selectedColumn.IndexOf(":", StringComparison.OrdinalIgnoreCase));
+				selectedColumn = selectedColumn.Remove(0, selectedColumn.IndexOf(":", StringComparison.OrdinalIgnoreCase));
+				string neighbourColumn = this.ColumnListBox.Items[this.m_Itemindex - 1].ToString();
+				string neighbourNumber = neighbourColumn.Substring(0, neighbourColumn.IndexOf(":", StringComparison.OrdinalIgnoreCase));
+				neighbourColumn = neighbourColumn.Remove(0, neighbourColumn.IndexOf(":", StringComparison.OrdinalIgnoreCase));
+				this.ColumnListBox.Items[this.m_Itemindex] = string.Concat(selectedNumber, neighbourColumn);
+				this.ColumnListBox.Items[this.m_Itemindex - 1] = string.Concat(neighbourNumber, selectedColumn);
 				this.ColumnListBox.SetSelected(this.m_Itemindex - 1, true);
 			}
 		}
