@@ -81,7 +81,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
 
         #endregion
 
-        #region Construtor
+        #region Constructor
 
         /// <summary>
         /// Default /C'tors
@@ -255,15 +255,15 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
         /// </summary>
         private void ArchivePathTextBox_DropDown(object sender, DropDownDialogEventArgs e)
         {
-            using (FolderBrowserDialog addTokenDialog = new FolderBrowserDialog())
+            using (FolderBrowserDialog folderDialog = new FolderBrowserDialog())
             {
-                if (addTokenDialog.ShowDialog() == DialogResult.OK)
+                if (folderDialog.ShowDialog() == DialogResult.OK)
                 {
-                    if (false == String.IsNullOrEmpty(addTokenDialog.SelectedPath))
+                    if (false == String.IsNullOrEmpty(folderDialog.SelectedPath))
                     {
                         if (null != m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchivePath"])
                         {
-                            m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchivePath"].PropertyValue = addTokenDialog.SelectedPath;
+                            m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchivePath"].PropertyValue = folderDialog.SelectedPath;
                         }
                     }
                 }
@@ -280,10 +280,10 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
         /// </summary>
         private void CreateFacade(ICoreObject coreObj)
         {
-            IPropertyAdapter adapter = null;
-            IPropertyAdapter txtAdapter = null;
-            IPropertyAdapter adapter2 = null;
-            IPropertyAdapter adapter3 = null;
+            IPropertyAdapter utfFileFormatAdap = null;
+            IPropertyAdapter archivePathAdap = null;
+            IPropertyAdapter maxEntriesAdap = null;
+            IPropertyAdapter customFileNameAdap = null;
             try
             {
                 if (coreObj == null)
@@ -292,14 +292,14 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
                 }
                 if (m_ConnectionConfigPropCont != null)
                 {
-                    txtAdapter = m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchivePath"];
+                    archivePathAdap = m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchivePath"];
                     // The file name generation option is set to UseCurrentDateandTime every time
                     // the panel is built, whatever value was stored before.
                     m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchiveFileNameGenerationEnum"].PropertyValue = ArchiveFileNameGenerationOption.UseCurrentDateandTime;
 
                     // ToString needs both the ArchivePath adapter and its value; any exception
                     // here surfaces as IdbcsException.
-                    string txtAdap = txtAdapter.PropertyValue.ToString();
+                    string archivePath = archivePathAdap.PropertyValue.ToString();
                     if (m_CsvConfigCoreObject != null)
                     {
                         // The attribute set is probed with false before the cast, so without it
@@ -313,9 +313,9 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
                     // Only an empty stored path is replaced. Example: a stored empty path with a
                     // configured CSVPath takes that CSVPath, while any non-empty stored path is
                     // kept.
-                    if (string.IsNullOrEmpty(txtAdap) == true)
+                    if (string.IsNullOrEmpty(archivePath) == true)
                     {
-                        txtAdapter.PropertyValue = m_CsvPath;
+                        archivePathAdap.PropertyValue = m_CsvPath;
                     }
 
 
@@ -328,27 +328,27 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
                     UseCurrentDateandSerialNoRadioButton.Tag = "Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ArchiveFileNameGenerationExt.ArchiveFileNameGenerationOption##UseCurrentDateandSerialNo";
                     UseSerialNumberRadioButton.Tag = "Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ArchiveFileNameGenerationExt.ArchiveFileNameGenerationOption##UseSerialNumber";
 
-                    adapter = m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.IsUtfFileFormat"];
+                    utfFileFormatAdap = m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.IsUtfFileFormat"];
                     // These adapters are kept in fields because the change handlers,
                     // SetItemIDAndDataType and Dispose all use them.
                     m_ArchiveFileatMaximumEntryAdap = m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchieveFileatMaximumEntry"];
                     m_UseDedicatedFileNameAdap = m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.UseDedicatedFileName"];
                     m_SelectFileNameTypeAdap = m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.FileNameType"];
-                    adapter3 = m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.CustomFileName"];
-                    adapter2 = m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.IMaxEntries.MaxEntries"];
+                    customFileNameAdap = m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.CustomFileName"];
+                    maxEntriesAdap = m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.IMaxEntries.MaxEntries"];
 
 
-                    TextBoxFacade ConsumerArchiveMaximumEntries =
+                    TextBoxFacade maxEntriesFacade =
                         new TextBoxFacade(MaxEntriesTextBox);
                     // The max entries box uses ArchivePathTextBoxAdapter over the MaxEntries
                     // adapter, the same adapter type and archive-at-maximum adapter that the path
                     // box uses.
-                    ConsumerArchiveMaximumEntries.Adapter = new ArchivePathTextBoxAdapter(adapter2, m_ArchiveFileatMaximumEntryAdap, m_CsvConfigCoreObject);
+                    maxEntriesFacade.Adapter = new ArchivePathTextBoxAdapter(maxEntriesAdap, m_ArchiveFileatMaximumEntryAdap, m_CsvConfigCoreObject);
 
 
-                    TextBoxFacade ArchivePathText = new TextBoxFacade(
+                    TextBoxFacade archivePathFacade = new TextBoxFacade(
                        ArchivePathTextBox);
-                    ArchivePathText.Adapter = new ArchivePathTextBoxAdapter(txtAdapter,
+                    archivePathFacade.Adapter = new ArchivePathTextBoxAdapter(archivePathAdap,
                         m_ArchiveFileatMaximumEntryAdap, m_CsvConfigCoreObject);
 
 
@@ -361,9 +361,9 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
                         m_CsvConfigCoreObject);
 
 
-                    TextBoxFacade CustomFileNameText = new TextBoxFacade(
+                    TextBoxFacade customFileNameFacade = new TextBoxFacade(
                        CustomFileNameTextBox);
-                    CustomFileNameText.Adapter = new CustomeFileNameTextBoxAdapter(adapter3,
+                    customFileNameFacade.Adapter = new CustomeFileNameTextBoxAdapter(customFileNameAdap,
                         m_CsvConfigCoreObject);
 
                     // The generic view adapter is built after the explicit facades and is released

@@ -35,7 +35,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
         /// <summary>
         /// ICoreObject of the CSV consumer configuration.
         /// </summary>
-        private ICoreObject m_CsvConnectionCoreObject;
+        private ICoreObject m_CsvConfigCoreObject;
 
         /// <summary>
         /// IWorkingContext is used for getting the ActionService and ObjectService.
@@ -52,7 +52,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
         /// <summary>
         /// This member holds the connection PropertyContainer.
         /// </summary>
-        private IPropertyContainer m_ConnectionPropCont;
+        private IPropertyContainer m_ConnectionConfigPropCont;
 
         /// <summary>
         /// This member holds the Csv Adapter.
@@ -70,9 +70,9 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
         private NewCSVDialogWindow m_NewCSV;
 
         /// <summary>
-        /// This member holds the Csv Path.
+        /// This member holds the CSV consumer data with the Csv Path.
         /// </summary>
-        private ICSVConsumerData m_CsvPath;
+        private ICSVConsumerData m_CsvConsumerData;
 
         /// <summary>
         /// This member holds the ColumnBrowser.
@@ -115,27 +115,27 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
 
             m_CoreObject = coreObj;
             m_WorkingContext = workingContext;
-            m_CsvConnectionCoreObject = CommonHelper.SingletonInstance.ConsumerConfigFromConsumerConnection(m_CoreObject);
-            m_ConnectionPropCont = CommonHelper.SingletonInstance.RetrievePropertyContainer(m_CsvConnectionCoreObject);
+            m_CsvConfigCoreObject = CommonHelper.SingletonInstance.ConsumerConfigFromConsumerConnection(m_CoreObject);
+            m_ConnectionConfigPropCont = CommonHelper.SingletonInstance.RetrievePropertyContainer(m_CsvConfigCoreObject);
 
-            if (m_ConnectionPropCont != null)
+            if (m_ConnectionConfigPropCont != null)
             {
-                if ((ArchiveFileNameGenerationOption)(m_ConnectionPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchiveFileNameGenerationEnum"].PropertyValue) == ArchiveFileNameGenerationOption.NotDefined)
+                if ((ArchiveFileNameGenerationOption)(m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchiveFileNameGenerationEnum"].PropertyValue) == ArchiveFileNameGenerationOption.NotDefined)
                 {
-                    m_ConnectionPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchiveFileNameGenerationEnum"].PropertyValue = ArchiveFileNameGenerationOption.DayBasis;
+                    m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchiveFileNameGenerationEnum"].PropertyValue = ArchiveFileNameGenerationOption.DayBasis;
                 }
 
-                IPropertyAdapter utfAdap = m_ConnectionPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.IsUtfFileFormat"];
-                IPropertyAdapter csvPathAdap = m_ConnectionPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.CSVPath"];
-                m_CsvFileAdap = m_ConnectionPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.CsvFileName"];
+                IPropertyAdapter utfAdap = m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.IsUtfFileFormat"];
+                IPropertyAdapter csvPathAdap = m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.CSVPath"];
+                m_CsvFileAdap = m_ConnectionConfigPropCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.CsvFileName"];
                 
                 ComboBoxFacade csvFileNameFacade = new ComboBoxFacade(this.CSVFileNameComboBox);
-                csvFileNameFacade.Adapter = new FileNamePropAdapter(m_CsvFileAdap, csvPathAdap, m_CsvConnectionCoreObject);
+                csvFileNameFacade.Adapter = new FileNamePropAdapter(m_CsvFileAdap, csvPathAdap, m_CsvConfigCoreObject);
 
-                CheckBoxFacade UtfCheckBoxFacade = new CheckBoxFacade(this.UtfFileFormatCheckBox);
-                UtfCheckBoxFacade.Adapter = new FileTypePropAdapter(utfAdap, m_CsvFileAdap, m_CsvConnectionCoreObject);
+                CheckBoxFacade utfCheckBoxFacade = new CheckBoxFacade(this.UtfFileFormatCheckBox);
+                utfCheckBoxFacade.Adapter = new FileTypePropAdapter(utfAdap, m_CsvFileAdap, m_CsvConfigCoreObject);
 
-                m_CsvPath = m_CsvConnectionCoreObject.GetAttributeSet(typeof(ICSVConsumerData)) as ICSVConsumerData;
+                m_CsvConsumerData = m_CsvConfigCoreObject.GetAttributeSet(typeof(ICSVConsumerData)) as ICSVConsumerData;
 
                 // Get the PropertyContainer of the consumer connection
                 IServiceProvider provider = (IServiceProvider)coreObj;
@@ -148,7 +148,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
                 }
 
                 m_ViewAdapter = new ViewAdapter();
-                m_ViewAdapter.CreateFacades(this, m_ConnectionPropCont);
+                m_ViewAdapter.CreateFacades(this, m_ConnectionConfigPropCont);
 
                 if (m_CsvFileAdap != null)
                 {
@@ -158,7 +158,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
 
             try
             {
-                LoadColumnBrowswer();
+                LoadColumnBrowser();
             }
             catch (IdbcsException)
             {
@@ -197,7 +197,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
         /// <summary>
         /// upates the columnbrowserdatatable
         /// </summary>
-        private void LoadColumnBrowswer()
+        private void LoadColumnBrowser()
         {
             try
             {
@@ -250,12 +250,12 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
                 {
                     if (m_CsvFileAdap.PropertyValue != null)
                     {
-                        if (m_CsvPath != null)
+                        if (m_CsvConsumerData != null)
                         {
                             if (!string.IsNullOrEmpty(Convert.ToString(m_CsvFileAdap.PropertyValue, new System.Globalization.CultureInfo("en-US")))
-                                && !string.IsNullOrEmpty(m_CsvPath.CSVPath))
+                                && !string.IsNullOrEmpty(m_CsvConsumerData.CSVPath))
                             {
-                                string csvNameWithPath = Path.Combine(m_CsvPath.CSVPath, Convert.ToString(m_CsvFileAdap.PropertyValue, new System.Globalization.CultureInfo("en-US")));
+                                string csvNameWithPath = Path.Combine(m_CsvConsumerData.CSVPath, Convert.ToString(m_CsvFileAdap.PropertyValue, new System.Globalization.CultureInfo("en-US")));
                                 if (!string.IsNullOrEmpty(csvNameWithPath) && File.Exists(csvNameWithPath))
                                 {
                                     using (StreamReader srFile = new StreamReader(csvNameWithPath, System.Text.Encoding.GetEncoding(System.Globalization.CultureInfo.CurrentCulture.TextInfo.ANSICodePage), true))
