@@ -40,7 +40,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.CommandTargets
 
             switch (command.CommandID)
             {
-                case "Application.EditObject":
+                case ApplicationCommands.EditObject:
                     LoadCSVConnectionView(command, ref cmdResult);
                     break;
             }
@@ -48,7 +48,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.CommandTargets
         }
         #endregion
 
-        private IViewFrame m_ArchFileAtMaximumEntryFrame;//frame for connection view
+        private IViewFrame m_ConnectionViewFrame;//frame for connection view
         private IViewFrame m_TargetConfigurationViewFrame;//frame for target configuration view
 
 
@@ -68,54 +68,54 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.CommandTargets
             }
             //Get the group for the csvconnectionview.
             IEditorFrameGroup editorFrameGroup = command.Arguments["EditorFrameGroup"] as IEditorFrameGroup;
-            //crreate frame for target configure view.
-            m_TargetConfigurationViewFrame = (IViewFrame)((IFrameCreator)editorFrameGroup).Show("Siemens.Welrator.Hmi.WinCCIDB.CSV.TargetConfigurationView", coreObject);
+            //create frame for target configure view.
+            m_TargetConfigurationViewFrame = (IViewFrame)((IFrameCreator)editorFrameGroup).Show(ViewIDs.TargetConfigurationView, coreObject);
 
             //check if the framework has loaded it properly
             if (m_TargetConfigurationViewFrame is null)
             {
                 throw new AutomationException(
-                            string.Format(CultureInfo.CreateSpecificCulture("en-US"), "Failed trying to open the {0}: View 'ViewId={1}' could not be found. Check meta definition for the editor.", "editor", "Siemens.Welrator.Hmi.WinCCIDB.CSV.TargetConfigurationView"));
+                            string.Format(CultureInfo.CreateSpecificCulture("en-US"), "Failed trying to open the {0}: View 'ViewId={1}' could not be found. Check meta definition for the editor.", "editor", ViewIDs.TargetConfigurationView));
             }
             m_TargetConfigurationViewFrame.VisibleChanged += new EventHandler(TargetConfigurationViewFrame_VisibleChanged);
 
             //Get the group for the csvconnectionview.
             editorFrameGroup = command.Arguments["EditorFrameGroup"] as IEditorFrameGroup;
 
-            //crreate frame for connection view.
-            m_ArchFileAtMaximumEntryFrame = (IViewFrame)((IFrameCreator)editorFrameGroup).Show("Siemens.Welrator.Hmi.WinCCIDB.CSV.ConsumerConnectionView", coreObject);
+            //create frame for connection view.
+            m_ConnectionViewFrame = (IViewFrame)((IFrameCreator)editorFrameGroup).Show(ViewIDs.ConnectionView, coreObject);
 
             //check if the framework has loaded it properly
-            if (m_ArchFileAtMaximumEntryFrame is null)
+            if (m_ConnectionViewFrame is null)
             {
                 throw new AutomationException(
-                            string.Format(CultureInfo.CreateSpecificCulture("en-US"), "Failed trying to open the {0}: View 'ViewId={1}' could not be found. Check meta definition for the editor.", "editor", "Siemens.Welrator.Hmi.WinCCIDB.CSV.ConsumerConnectionView"));
+                            string.Format(CultureInfo.CreateSpecificCulture("en-US"), "Failed trying to open the {0}: View 'ViewId={1}' could not be found. Check meta definition for the editor.", "editor", ViewIDs.ConnectionView));
             }
-            m_ArchFileAtMaximumEntryFrame.VisibleChanged += new EventHandler(ConnectionMappingArchFileAtMaximumEntry_VisibleChanged);
+            m_ConnectionViewFrame.VisibleChanged += new EventHandler(ConnectionViewFrame_VisibleChanged);
             commandResult.ReturnCode = CommandReturnCodes.Processed;
         }
         /// <summary>
         /// Connection Frame VisibleChanged. Performs SetItemID before 
-        /// processing CSVConnectionMapping ArchFileEntry.
+        /// processing CSVConnectionMapping.
         /// </summary>
         /// <param name="sender">Source object.</param>
         /// <param name="e">EventArgs</param>
-        private void ConnectionMappingArchFileAtMaximumEntry_VisibleChanged(object sender, EventArgs e)
+        private void ConnectionViewFrame_VisibleChanged(object sender, EventArgs e)
         {
-            if (m_ArchFileAtMaximumEntryFrame is null
-                || m_ArchFileAtMaximumEntryFrame.View is null)
+            if (m_ConnectionViewFrame is null
+                || m_ConnectionViewFrame.View is null)
             {
                 return;
             }
             //call the function setitemid and setdatatype after view is loaded
-            if (m_ArchFileAtMaximumEntryFrame.Visible)
+            if (m_ConnectionViewFrame.Visible)
             {
-                CSVConnectionMapping m_CSVConnectionMapping = ((IServiceProvider)m_ArchFileAtMaximumEntryFrame.View).
+                CSVConnectionMapping connectionMapping = ((IServiceProvider)m_ConnectionViewFrame.View).
                         GetService(typeof(CSVConnectionMapping)) as CSVConnectionMapping;
 
-                if (m_CSVConnectionMapping != null)
+                if (connectionMapping != null)
                 {
-                    m_CSVConnectionMapping.SetItemIDAndDataType();
+                    connectionMapping.SetItemIDAndDataType();
                 }
             }
         }
@@ -137,12 +137,12 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.CommandTargets
             //call the function setitemid and setdatatype after view is loaded
             if (m_TargetConfigurationViewFrame.Visible)
             {
-                TargetConfigurationConnectionMapping m_TConfigurationConnectionMapping = ((IServiceProvider)m_TargetConfigurationViewFrame.View).
+                TargetConfigurationConnectionMapping targetConfigurationMapping = ((IServiceProvider)m_TargetConfigurationViewFrame.View).
                         GetService(typeof(TargetConfigurationConnectionMapping)) as TargetConfigurationConnectionMapping;
 
-                if (m_TConfigurationConnectionMapping != null)
+                if (targetConfigurationMapping != null)
                 {
-                    m_TConfigurationConnectionMapping.SetItemIDAndDataType();
+                    targetConfigurationMapping.SetItemIDAndDataType();
                 }
             }
         }

@@ -18,7 +18,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
       {
         if (ViewUserControl == null)
         {
-          ViewUserControl = (Siemens.Automation.UI.Controls.UserControl)new CSVConnectionMapping(this.WorkingContext, BaseCoreObject);
+          ViewUserControl = new CSVConnectionMapping(this.WorkingContext, BaseCoreObject);
         }
         return ViewUserControl;
       }
@@ -38,7 +38,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
       {
         if (ViewUserControl == null)
         {
-          ViewUserControl = (Siemens.Automation.UI.Controls.UserControl)new CSVConnectionMapping(this.WorkingContext, BaseCoreObject);
+          ViewUserControl = new CSVConnectionMapping(this.WorkingContext, BaseCoreObject);
         }
         return ViewUserControl;
       }
