@@ -95,7 +95,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.BusinessLogic
         }
         private void FileNameComboboxAdapter_PropertyChanged(object sender, PropertyAdapterUpdateEventArgs e)
         {
-            GelColumnNames();
+            GetColumnNames();
             m_PropertyChanged(sender, new PropertyAdapterUpdateEventArgs(true, true));
         }
 
@@ -142,7 +142,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.BusinessLogic
         {
             get
             {
-                GelColumnNames();
+                GetColumnNames();
                 if (m_Columns != null && m_Columns.Count > 0)
                     return true;
                 return false;
@@ -151,7 +151,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.BusinessLogic
         /// <summary>
         /// Gets the Column values from csv file header and saves in a variable
         /// </summary>
-        private void GelColumnNames()
+        private void GetColumnNames()
         {
             m_Columns = new List<string>();
             ICoreObject coreObject = null;

@@ -161,7 +161,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.BusinessLogic
             {
                 if (m_Columns == null)
                 {
-                    GelColumnNames();
+                    GetColumnNames();
                 }
                 return new ComboTypeConverter(m_Columns.ToArray(), true);
             }
@@ -169,7 +169,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.BusinessLogic
         /// <summary>
         /// Gets the Column values from csv file header and saves in a variable
         /// </summary>
-        private void GelColumnNames()
+        private void GetColumnNames()
         {
             m_Columns = new List<string>();
             ICoreObject coreObject = null;
