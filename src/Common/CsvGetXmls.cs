@@ -160,9 +160,9 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Common
                     consumerConnectionDoc.AppendChild(configConsumerDB2Node);
 
                     ICoreObject parent = consumerConnectionCoreObject.GetParent().GetParent().GetParent();
-                    ICoreObject providerNode = parent.GetLinkedObject(CsvConstantMembers.Consumer,
+                    ICoreObject consumerCoreObject = parent.GetLinkedObject(CsvConstantMembers.Consumer,
                     GetLinkedObjectsFlags.GLO_ResolveInstanceOf | GetLinkedObjectsFlags.GLO_Realize);
-                    ICSVConsumerConnectionData consumerData = providerNode.GetAttributeSet(typeof(ICSVConsumerConnectionData), false) as ICSVConsumerConnectionData;
+                    ICSVConsumerConnectionData consumerData = consumerCoreObject.GetAttributeSet(typeof(ICSVConsumerConnectionData), false) as ICSVConsumerConnectionData;
 
                     // Create Table node. This stores the textfilename.csv corresponding to the provider
                     XmlNode tableName = consumerConnectionDoc.CreateNode(
@@ -301,14 +301,14 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Common
                         null);
                     groupDBconsumerSettingNode.AppendChild(fileSuffixNode);
 
-                    string enumernationReturnString = "1";
-                    if ((consumerConfig.GetAttributeSet(typeof(ICSVConsumerConnectionData), false) as ICSVConsumerConnectionData) is ICSVConsumerConnectionData)
+                    string enumerationReturnString = "1";
+                    if (consumerConfig.GetAttributeSet(typeof(ICSVConsumerConnectionData), false) is ICSVConsumerConnectionData)
                     {
-                        enumernationReturnString = ((int)(consumerConfig.GetAttributeSet(typeof(ICSVConsumerConnectionData), false) as ICSVConsumerConnectionData).ArchiveFileNameGenerationEnum).ToString(CultureInfo.InvariantCulture);
+                        enumerationReturnString = ((int)(consumerConfig.GetAttributeSet(typeof(ICSVConsumerConnectionData), false) as ICSVConsumerConnectionData).ArchiveFileNameGenerationEnum).ToString(CultureInfo.InvariantCulture);
                     }
-                    if (enumernationReturnString == "0")
-                        enumernationReturnString = "1";
-                    XmlText fileSuffixText = configDoc.CreateTextNode(enumernationReturnString);
+                    if (enumerationReturnString == "0")
+                        enumerationReturnString = "1";
+                    XmlText fileSuffixText = configDoc.CreateTextNode(enumerationReturnString);
                     fileSuffixNode.AppendChild(fileSuffixText);
 
                     XmlNode useDedicatedFileNameNode = configDoc.CreateNode(
