@@ -68,12 +68,12 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
     #region Private Methods
     private void FolderPath_Down(object sender, DropDownDialogEventArgs e)
     {
-      using (FolderBrowserDialog fileDialog = new FolderBrowserDialog())
+      using (FolderBrowserDialog folderDialog = new FolderBrowserDialog())
       {
-        System.Windows.Forms.DialogResult result = fileDialog.ShowDialog();
+        System.Windows.Forms.DialogResult result = folderDialog.ShowDialog();
         if (result == System.Windows.Forms.DialogResult.OK)
         {
-          string fullPath = fileDialog.SelectedPath;
+          string fullPath = folderDialog.SelectedPath;
           if (!string.IsNullOrEmpty(fullPath))
           {
             if (m_PropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.CSVPath"] != null && m_PropertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerData.ConnectionString"] != null)
@@ -281,13 +281,13 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
     /// <summary>
     ///     constructor.
     /// </summary>
-    public ArchivePathTextBoxAdapter(IPropertyAdapter archivePathPropAdapter, IPropertyAdapter archiveFileatMaximumEntryPropAdapte, ICoreObject coreObject) : base(archivePathPropAdapter)
+    public ArchivePathTextBoxAdapter(IPropertyAdapter archivePathPropAdapter, IPropertyAdapter archiveFileatMaximumEntryPropAdapter, ICoreObject coreObject) : base(archivePathPropAdapter)
     {
       if (coreObject == null)
       {
         return;
       }
-      this.m_ArchiveFileatMaximumEntryPropAdapter = archiveFileatMaximumEntryPropAdapte;
+      this.m_ArchiveFileatMaximumEntryPropAdapter = archiveFileatMaximumEntryPropAdapter;
       this.CoreObjectInstance = coreObject;
 
       IPropertyContainer container = Siemens.Welrator.Hmi.WinCCIDB.CommonControls.Common.CommonHelper.SingletonInstance.RetrievePropertyContainer(coreObject);
@@ -298,7 +298,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
     }
     #endregion
 
-    #region Proeprties
+    #region Properties
     /// <summary>
     /// Property Enable
     /// Check whether the Archive File at Maximum Entry is set.
@@ -434,8 +434,7 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
     /// </summary>
     public void ArchieveFileatMaximumEntryOptionChanged(object sender, PropertyAdapterUpdateEventArgs e)
     {
-      PropertyAdapterUpdateEventArgs propertyAdapterUpdateEventArgs = new PropertyAdapterUpdateEventArgs(true, false);
-      this.m_PropertyChanged(sender, propertyAdapterUpdateEventArgs);
+      this.m_PropertyChanged(sender, new PropertyAdapterUpdateEventArgs(true, false));
     }
     #endregion
   }

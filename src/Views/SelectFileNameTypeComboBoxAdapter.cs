@@ -49,11 +49,11 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
             }
 
             m_CoreObject = coreObject;
-            IPropertyContainer prtyCont = CommonHelper.SingletonInstance.RetrievePropertyContainer(m_CoreObject);
-            if (null != prtyCont)
+            IPropertyContainer propertyContainer = CommonHelper.SingletonInstance.RetrievePropertyContainer(m_CoreObject);
+            if (null != propertyContainer)
             {
-                m_UseDedicatedFileNameChkbAdap = prtyCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.UseDedicatedFileName"];
-                m_ArchFileMaxEntryChkbAdp = prtyCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchieveFileatMaximumEntry"];
+                m_UseDedicatedFileNameChkbAdap = propertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.UseDedicatedFileName"];
+                m_ArchFileMaxEntryChkbAdp = propertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchieveFileatMaximumEntry"];
             }
         }
         #endregion
@@ -142,11 +142,11 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
             {
                 if (m_CoreObject != null) 
                 {
-                    ICoreObject csv = m_CoreObject.GetParent();
-                    ICoreObject linkobj = csv.GetLinkedObject("Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.LinkData.Provider", GetLinkedObjectsFlags.GetOneWay | GetLinkedObjectsFlags.GetPartialMatch | GetLinkedObjectsFlags.RemoveDuplicates); //0xB
-                    if (linkobj.GetObjectType().FullName == typeof(DyDatabaseProviderData).FullName ||
-                        linkobj.GetObjectType().FullName == typeof(OPCDAProviderData).FullName ||
-                        linkobj.GetObjectType().FullName == typeof(WinCCUAProviderData).FullName)
+                    ICoreObject csvObject = m_CoreObject.GetParent();
+                    ICoreObject providerObject = csvObject.GetLinkedObject("Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.LinkData.Provider", GetLinkedObjectsFlags.GetOneWay | GetLinkedObjectsFlags.GetPartialMatch | GetLinkedObjectsFlags.RemoveDuplicates); //0xB
+                    if (providerObject.GetObjectType().FullName == typeof(DyDatabaseProviderData).FullName ||
+                        providerObject.GetObjectType().FullName == typeof(OPCDAProviderData).FullName ||
+                        providerObject.GetObjectType().FullName == typeof(WinCCUAProviderData).FullName)
                     {
                          s_Items = new string[] { Resources.CSV_UseCustomFileNameComboBoxIteamResX, Resources.CSV_UseFileNameFromWinccTagComboBoxIteamResX };
                     }

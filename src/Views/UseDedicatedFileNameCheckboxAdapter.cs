@@ -29,10 +29,10 @@ namespace Siemens.Welrator.Hmi.WinCCIDB.CSV.Views
             }
 
             m_CoreObject = coreObject;
-            IPropertyContainer prtyCont = CommonHelper.SingletonInstance.RetrievePropertyContainer(coreObject);
-            if (null != prtyCont)
+            IPropertyContainer propertyContainer = CommonHelper.SingletonInstance.RetrievePropertyContainer(coreObject);
+            if (null != propertyContainer)
             {
-                m_ArchFileMaxEntryChkbAdp = prtyCont["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchieveFileatMaximumEntry"];
+                m_ArchFileMaxEntryChkbAdp = propertyContainer["Siemens.Welrator.Hmi.WinCCIDB.CommonControls.ModelData.ICSVConsumerConnectionData.ArchieveFileatMaximumEntry"];
             }
         }
 
